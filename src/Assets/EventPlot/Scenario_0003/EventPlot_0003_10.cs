@@ -1,0 +1,67 @@
+public class EventPlot_0003_10 : EventPlot {
+	protected override System.Collections.IEnumerator PlaySub()
+	{
+		print("begin EventPlot_0003_10");
+		yield return StartCoroutine(FadeIn());
+		EventCast reimu = CreateCast(CharType.Reimu);
+		EventCast marisa = CreateCast(CharType.Marisa);
+		EventCast patchouli = CreateCast(CharType.Patchouli);
+		EventCast koakuma = CreateCast(CharType.Koakuma);
+		reimu.SetPosition(EventCast.Alignment.Outside_Left);
+		marisa.SetPosition(EventCast.Alignment.Outside_Left);
+		patchouli.SetPosition(EventCast.Alignment.Outside_Right);
+		koakuma.SetPosition(EventCast.Alignment.Outside_Right);
+		reimu.MoveTo(EventCast.Alignment.Mid_Left, 1f, iTween.EaseType.easeOutBack);
+		marisa.MoveTo(EventCast.Alignment.Left, 1f, iTween.EaseType.easeOutBack);
+		yield return StartCoroutine(Wait(1f));
+		yield return StartCoroutine(AutoOpenWindow(0.5f));
+		MoveToTop(reimu);
+		PrintSubtitleWithSpeed("相変わらずやたらと広い図書館ね。", 0.06666667f);
+		yield return StartCoroutine(WaitSubtitle(1.07f));
+		MoveToTop(marisa);
+		PrintSubtitleWithSpeed("まったくだな。\n私にとっては宝の山だけど。", 0.06666667f);
+		yield return StartCoroutine(WaitSubtitle(1.4f));
+		patchouli.MoveTo(EventCast.Alignment.Mid_Right, 1f, iTween.EaseType.easeOutBack);
+		koakuma.MoveTo(EventCast.Alignment.Right, 1f, iTween.EaseType.easeOutBack);
+		yield return StartCoroutine(Wait(1f));
+		MoveToTop(patchouli);
+		PrintSubtitleWithSpeed("入ってくるなりご挨拶ね。", 0.06666667f);
+		yield return StartCoroutine(WaitSubtitle(0.8f));
+		MoveToTop(marisa);
+		PrintSubtitleWithSpeed("いよう、パチュリー。\nどうだい、調子は？", 0.06666667f);
+		yield return StartCoroutine(WaitSubtitle(1.33f));
+		MoveToTop(patchouli);
+		PrintSubtitleWithSpeed("最悪ね。\n白昼堂々、泥棒が正々堂々と乗り込んでくるんですもの…って、ずいぶん大所帯ね。", 0.06666667f);
+		yield return StartCoroutine(WaitSubtitle(2.87f));
+		MoveToTop(reimu);
+		PrintSubtitleWithSpeed("実は、これこれこういうわけでね…。", 0.06666667f);
+		yield return StartCoroutine(WaitSubtitle(1.13f));
+		PrintSubtitleWithSpeed("少女説明中…", 0.06666667f);
+		yield return StartCoroutine(WaitSubtitle(0.4f));
+		MoveToTop(patchouli);
+		PrintSubtitleWithSpeed("なるほど。だいたい話はわかったわ。\nで、私に何をしろと？", 0.06666667f);
+		yield return StartCoroutine(WaitSubtitle(1.87f));
+		MoveToTop(reimu);
+		PrintSubtitleWithSpeed("ようやくこれで3パーティ分の人数が集まったんで、ちょっと相手してみて欲しいのよ。パチュリーなら、2パーティくらい用意できるでしょ？", 0.06666667f);
+		yield return StartCoroutine(WaitSubtitle(4.27f));
+		MoveToTop(patchouli);
+		PrintSubtitleWithSpeed("ふ〜ん…わかったわ、面白そうね。\nそれに…私達に勝てないなら、レミィの相手になんかならないでしょうし。", 0.06666667f);
+		yield return StartCoroutine(WaitSubtitle(3.4f));
+		MoveToTop(patchouli);
+		PrintSubtitleWithSpeed("という訳よ。\n小悪魔、用意して。", 0.06666667f);
+		yield return StartCoroutine(WaitSubtitle(1.07f));
+		MoveToTop(koakuma);
+		PrintSubtitleWithSpeed("え、わ、私もですか？", 0.06666667f);
+		yield return StartCoroutine(WaitSubtitle(0.67f));
+		MoveToTop(patchouli);
+		PrintSubtitleWithSpeed("当たり前じゃない。\nあなた、私の助手でしょ？", 0.06666667f);
+		yield return StartCoroutine(WaitSubtitle(1.47f));
+		MoveToTop(koakuma);
+		PrintSubtitleWithSpeed("は、はい！", 0.06666667f);
+		yield return StartCoroutine(WaitSubtitle(0.33f));
+		yield return StartCoroutine(Wait(0.5f));
+		yield return StartCoroutine(FadeOut());
+		print("end EventPlot_0003_10");
+		Clean();
+	}
+}

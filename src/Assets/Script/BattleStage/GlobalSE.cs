@@ -1,0 +1,10 @@
+using UnityEngine;
+
+
+public enum EventSE
+{
+	Beep,
+	Good,
+	Bad,
+	Unlock
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class OnmyoItemButton : MonoBehaviour
+{
+	void Start()
+	{
+	}
+	
+	void Update()
+	{
+	
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using System.Collections;
+
+public abstract class CutinSequence : MonoBehaviour {
+    public bool isSelfDestructive;
+    public abstract IEnumerator Action();
+}

@@ -1,0 +1,39 @@
+using UnityEngine;
+using System.Collections;
+
+public class EventPlot_0106_51 : EventPlot
+{
+    protected override IEnumerator PlaySub()
+    {
+        print("begin " + this.GetType().Name);
+
+        // フェードイン
+        yield return StartCoroutine(FadeIn());
+
+        //キャラの名前を表示する為のキャストを用意
+        EventCast Remilia = CreateCast(CharType.Remilia);
+
+        // 初期配置は画面外
+        Remilia.SetPosition(EventCast.Alignment.Outside_Right);
+
+        Remilia.MoveTo(EventCast.Alignment.Center, 1.0f, iTween.EaseType.easeOutBack);
+
+        // キャラの表示アニメーション終了を待って、字幕ウインドウをオートで表示する
+        yield return StartCoroutine(Wait(1));
+        yield return StartCoroutine(AutoOpenWindow(0.5f));
+        //ここから会話
+        MoveToTop(Remilia);
+        PrintSubtitleWithSpeed("さあ…我が闇の力…存分に味わいなさい。", EventPlot.SubtitleSpeed_Normal);
+
+        yield return StartCoroutine(WaitSubtitle(1.53f));
+
+        yield return StartCoroutine(Wait(0.5f)); // 余韻を持たせる
+
+        // フェードアウト
+        yield return StartCoroutine(FadeOut());
+
+        print("end " + this.GetType().Name);
+
+        Clean();
+    }
+}

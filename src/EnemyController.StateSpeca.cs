@@ -4,7 +4,7 @@ using UnityEngine;
 
 partial class EnemyController
 {
-	class EnemyStateSpeca : AgressiveTacticsBase
+	internal class EnemyStateSpeca : AgressiveTacticsBase
 	{
 		public EventTrigger eventTrigger;
 

@@ -2389,3 +2389,204 @@ public static class SpecaEffects {
     caster.ResetSpecaTimer(0, time);
   }
 }
+
+// The spell card: a cut-in, then the SpecaEffects coroutine that `effect` names.
+public class SpecaBehaviour : CutinSequence {
+
+  public enum FilterType { None, All, Self, AllyParty, AllyPartyAndSummon, AllyOutpost, EnemyParty, EnemyPartyAndSummon, EnemyOutpost, DeadAlly, DeadEnemy }
+  public enum EffectType { None, Buff, Debuff, Damage, Heal, Dispel, Purify, Summon }
+
+  [System.Serializable]
+  public class AreaType {
+    public enum Form { None, All, BattleField, Square, Circle, Torus, Cross, AllySide, EnemySide }
+    public Form form;
+    public float offset;        // distance of the centre from the caster (Torus: inner radius)
+    public float width_radius;  // Square/Cross: width/size, Circle/Torus: (outer) radius
+    public float height_angle;  // Square/Cross: height/thickness, Circle/Torus: angle in degrees
+    public float freeRange;     // how far the aimed distance may move the centre from offset
+    public bool directional;    // aimed at the cursor, else straight at the enemy side
+  }
+
+  // the same field as SpecaAreaRenderer draws
+  private static readonly Vector2 FIELD_SIZE = new Vector2(56f, 44f);
+  private const float CUTIN_TIME = 1.5f;
+  private const float COUNTERED_TIME = 2.8f;
+
+  public int cost;
+  public string specaName;
+  public string effect = "None";
+  public GameObject[] effectPrefabs;
+  public AreaType area = new AreaType();
+  public FilterType filter;
+  public EffectType effectType;
+
+  private PartyBehaviour caster;
+  private PartyBehaviour counter;
+  private Vector3 direction;
+  private BattleActor[] targets;
+  private Vector3 cameraPosition;
+  private System.Action playSE;
+
+  // the card is cancelled by counter's CounterSpell
+  public void Initialize(PartyBehaviour caster, PartyBehaviour counter, Vector3 cameraPosition, System.Action playSE){
+    Initialize(caster, Vector3.zero, new BattleActor[0], cameraPosition, playSE);
+    this.counter = counter;
+  }
+
+  public void Initialize(PartyBehaviour caster, Vector3 direction, BattleActor[] targets, Vector3 cameraPosition, System.Action playSE){
+    this.caster = caster;
+    this.counter = null;
+    this.direction = direction;
+    this.targets = targets ?? new BattleActor[0];
+    this.cameraPosition = cameraPosition;
+    this.playSE = playSE;
+    foreach(Renderer r in GetComponentsInChildren<Renderer>()){
+      r.enabled = false;
+    }
+  }
+
+  public override IEnumerator Action(){
+    GameManager gman = (GameManager)FindObjectOfType(typeof(GameManager));
+    bool isBirdView = gman.mainCamera.isBirdViewMode;
+    float lastDistance = gman.mainCamera.distance;
+    gman.mainCamera.isBirdViewMode = false;
+    gman.mainCamera.SetTarget(cameraPosition);
+    if(playSE != null) playSE();
+
+    // cut-in
+    foreach(Renderer r in GetComponentsInChildren<Renderer>()){
+      r.enabled = true;
+    }
+    float startTime = Time.time;
+    while(Time.time - startTime < CUTIN_TIME){
+      yield return null;
+    }
+    foreach(Renderer r in GetComponentsInChildren<Renderer>()){
+      r.enabled = false;
+    }
+
+    if(caster){
+      IEnumerator e = counter ? Countered(gman) : RunEffect();
+      while(e.MoveNext()){
+        yield return null;
+      }
+    }
+
+    gman.mainCamera.distance = lastDistance;
+    gman.mainCamera.isBirdViewMode = isBirdView;
+  }
+
+  private IEnumerator RunEffect(){
+    var method = typeof(SpecaEffects).GetMethod(effect ?? "", System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static);
+    if(method == null){
+      Debug.LogError("SpecaEffects." + effect + " is not found.");
+      method = typeof(SpecaEffects).GetMethod("None");
+    }
+    var alive = targets.Where(a => a != null).ToArray();
+    return (IEnumerator)method.Invoke(null, new object[]{this, caster, alive, direction});
+  }
+
+  // the counter's CounterSpell is used up and the card does nothing
+  private IEnumerator Countered(GameManager gman){
+    foreach(BuffEffect b in counter.GetComponents<BuffEffect>()){
+      if(b.type == BuffEffect.Type.CounterSpell){
+        b.Dismiss();
+        break;
+      }
+    }
+    var fx = (GameObject)Resources.Load("Speca/PowerDown Speca Fx");
+    if(fx){
+      Object.Instantiate(fx, caster.position1, fx.transform.rotation);
+      Object.Instantiate(fx, caster.position2, fx.transform.rotation);
+      if(fx.audio) SoundManager.PlaySEIfExists(fx.audio.clip);
+    }
+    gman.mainCamera.SetTarget(counter.position1 + GameManager.CAMERA_TARGET_OFFSET);
+    float startTime = Time.time;
+    while(Time.time - startTime < COUNTERED_TIME){
+      yield return null;
+    }
+    caster.ResetSpecaTimer(0, 0.8f);
+  }
+
+  // The actors that the filter admits and that stand inside the area, as SpecaAreaRenderer draws it.
+  public static BattleActor[] FilterSpecaTargets(SpecaBehaviour speca, PartyBehaviour caster, BattleActor[] candidates, Vector3 direction, float distance){
+    switch(speca.filter){
+      case FilterType.None: return new BattleActor[0];
+      case FilterType.Self: return new BattleActor[]{caster};
+    }
+    return candidates.Where(a => a != null && IsAdmitted(speca.filter, caster, a)
+      && IsInArea(speca.area, caster, a.position1, direction, distance)).ToArray();
+  }
+
+  private static bool IsAdmitted(FilterType filter, PartyBehaviour caster, BattleActor a){
+    bool ally = a.teamID == caster.teamID;
+    if(!ally){
+      if(a.isCloaked) return false;
+      foreach(BuffEffect b in a.GetComponents<BuffEffect>()){
+        if(b.type == BuffEffect.Type.NoSpecaTarget) return false;
+      }
+    }
+    bool party = a is PartyBehaviour;
+    bool summon = party || a is CreatureBehaviour;
+    bool outpost = a is OutpostBehaviour;
+    switch(filter){
+      case FilterType.All: return a.isAlive;
+      case FilterType.AllyParty: return ally && party && a.isAlive;
+      case FilterType.AllyPartyAndSummon: return ally && summon && a.isAlive;
+      case FilterType.AllyOutpost: return ally && outpost && a.isAlive;
+      case FilterType.EnemyParty: return !ally && party && a.isAlive;
+      case FilterType.EnemyPartyAndSummon: return !ally && summon && a.isAlive;
+      case FilterType.EnemyOutpost: return !ally && outpost && a.isAlive;
+      case FilterType.DeadAlly: return ally && party && a.isDead;
+      case FilterType.DeadEnemy: return !ally && party && a.isDead;
+    }
+    return false;
+  }
+
+  // centre: the caster's position moved along direction by offset (clamped to distance within freeRange),
+  // except Torus (centred on the caster) and the sides (fixed halves of the field); x across, z along direction
+  public static bool IsInArea(AreaType area, PartyBehaviour caster, Vector3 point, Vector3 direction, float distance){
+    if(area == null) return true;
+    switch(area.form){
+      case AreaType.Form.Square:
+      case AreaType.Form.Circle:
+      case AreaType.Form.Torus:
+      case AreaType.Form.Cross:
+        break;
+      case AreaType.Form.AllySide:
+      case AreaType.Form.EnemySide:
+        bool left = (!caster || caster.teamID == 0) == (area.form == AreaType.Form.AllySide);
+        float cx = FIELD_SIZE.x / 4f * (left ? -1f : 1f);
+        return Mathf.Abs(point.x - cx) <= FIELD_SIZE.x / 4f && Mathf.Abs(point.z) <= FIELD_SIZE.y / 2f;
+      default:
+        return true;
+    }
+    Vector3 f = direction;
+    f.y = 0f;
+    f = (f.sqrMagnitude > 0f) ? f.normalized : Vector3.forward;
+    Vector3 centre = caster.position1;
+    if(area.form != AreaType.Form.Torus){
+      centre += f * (area.offset + Mathf.Clamp(distance - area.offset, -area.freeRange, area.freeRange));
+    }
+    Vector3 d = point - centre;
+    float x = d.x * f.z - d.z * f.x;
+    float z = d.x * f.x + d.z * f.z;
+    float w = area.width_radius / 2f, h = area.height_angle / 2f;
+    switch(area.form){
+      case AreaType.Form.Square:
+        return Mathf.Abs(x) <= w && Mathf.Abs(z) <= h;
+      case AreaType.Form.Cross:
+        return (Mathf.Abs(x) <= h && Mathf.Abs(z) <= w) || (Mathf.Abs(z) <= h && Mathf.Abs(x) <= w);
+      case AreaType.Form.Circle:
+        return InSector(x, z, 0f, area.width_radius, area.height_angle);
+      default:
+        return InSector(x, z, area.offset, area.width_radius, area.height_angle);
+    }
+  }
+
+  private static bool InSector(float x, float z, float inner, float outer, float angle){
+    float r = Mathf.Sqrt(x * x + z * z);
+    if(r < inner || r > outer) return false;
+    return angle >= 360f || r == 0f || Mathf.Abs(Mathf.Atan2(x, z) * Mathf.Rad2Deg) <= angle / 2f;
+  }
+}

@@ -70,7 +70,7 @@ public class EventCast : MonoBehaviour {
 		transform.localPosition = new Vector3(x, y, CalcDepth());
 	}
 
-	public void MoveTo(Alignment x, float time, iTween.EaseType et) {
+	public void MoveTo(Alignment x, float time = 1f, iTween.EaseType et = iTween.EaseType.easeOutBack) {
 		MoveTo(CalcXPosition(x), 0f, time, et);
 	}
 

@@ -497,11 +497,11 @@ public class SaveData
 		if (0 <= index && index < CharDataList.data.Length)	// only valid index
 			saveFile.UnlockChar(index);
 	}
-	static public bool IsCharUnlocked(CharType ch, int ex)
+	static public bool IsCharUnlocked(CharType ch, int ex = 0)
 	{
 		return IsCharUnlocked(CharDataList.IndexOf(ch, ex));
 	}
-	static public void UnlockChar(CharType ch, int ex)
+	static public void UnlockChar(CharType ch, int ex = 0)
 	{
 		UnlockChar(CharDataList.IndexOf(ch, ex));
 	}

@@ -13,6 +13,7 @@ public class EventPlot: MonoBehaviour
 	private const float fadeTime  = 0.5f;
 	private const float safePeriod  = 0.1f;
 	private const float skipScale = 10.0f;
+	public const float SubtitleSpeed_Normal = 1.0f / 15.0f;
 
     public EventProps props;
 
@@ -115,7 +116,7 @@ public class EventPlot: MonoBehaviour
     /// コルーチンの一時停止(テキスト再生中用)
     /// Start時から一定時間待つと、Skipボタンを押した直後でもあっさり終わってしまうため
     /// </summary>
-    protected IEnumerator WaitSubtitle(float time)
+    protected IEnumerator WaitSubtitle(float time = 0.0f)
     {
         if (isSkipping && !isSystemMessageComing)
         {
@@ -214,7 +215,7 @@ public class EventPlot: MonoBehaviour
 	/// <summary>
 	/// ウインドウを自動で開く
 	/// </summary>
-	protected IEnumerator AutoOpenWindow(float time)
+	protected IEnumerator AutoOpenWindow(float time = 0.5f)
 	{
 		if (!props.window.IsOpen())
 		{
@@ -246,7 +247,7 @@ public class EventPlot: MonoBehaviour
     {
         props.subtitle.Text = text;
     }
-    protected void PrintSubtitleWithSpeed(string text, float speed)
+    protected void PrintSubtitleWithSpeed(string text, float speed = SubtitleSpeed_Normal)
     {
         props.subtitle.Text = text;
         props.subtitle.Speed = speed;
@@ -518,7 +519,7 @@ public class EventPlot: MonoBehaviour
     /// <summary>
     /// 任意のキャラにバフを付与する
     /// </summary>
-    protected void AddBuff(CharType ch, BuffEffect.Type type, float amount, float duration)
+    protected void AddBuff(CharType ch, BuffEffect.Type type, float amount = 50.0f, float duration = -1.0f)
     {
         props.director.AddBuff(ch, type, amount, duration);
     }
@@ -548,11 +549,12 @@ public class EventPlot: MonoBehaviour
     }
 
     /// <summary> BGM・SE操作 </summary>
+    public enum EventSE { Beep, Good, Bad, Unlock }
     protected void PlaySE(EventSE se)
     {
         if (seManager != null)
         {
-            seManager.PlaySE(se);
+            seManager.PlaySE((global::EventSE)se);
         }
     }
 }

@@ -23,6 +23,7 @@ public class BuffEffect : MonoBehaviour
         Fixed,
         Scenario,
         Onmyo,
+        Party = Ally,
     }
 
     public enum Type

@@ -73,4 +73,5 @@ public enum SkillType
     SkillDash,
 
     SkillLaser,
+    None = SkillNone,
 }

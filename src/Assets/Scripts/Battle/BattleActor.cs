@@ -265,7 +265,7 @@ public abstract class BattleActor : MonoBehaviour
 
 
 	/// <summary>バリアに当たるか判定し、当たればダメージを与える</summary>
-	public static bool CheckAndDamageToBarrier(Vector3 pivot, Vector3 direction, float distance, BattleActor attacker, float damage, float baseDelay, float bulletSpeed) {
+	public static bool CheckAndDamageToBarrier(Vector3 pivot, Vector3 direction, float distance, BattleActor attacker, float damage = 0f, float baseDelay = 0.5f, float bulletSpeed = 0.05f) {
 		pivot.y = 1;
 		RaycastHit hit;
 		Ray ray = new Ray(pivot, direction);
@@ -302,7 +302,7 @@ public abstract class BattleActor : MonoBehaviour
 	/// <param name="amount">プラスでダメージ・マイナスで回復する 0なら通常攻撃としてダメージを算出する</param>
 	/// <param name="indicate">条件を満たした場合にダメージ表示する</param>
 	/// <param name="overdose">0～HP量制限を最大値を超えて働かせる（オーバードーズ）なら true</param>
-	public void DoDamage(BattleActor attacker, float amount, bool indicate, bool overdose) {
+	public void DoDamage(BattleActor attacker, float amount, bool indicate = true, bool overdose = false, bool forceDamage = false, bool backgroundDamage = false) {
 		// すでに死にかけのキャラに回復や差し押さえはできない
 		if (!isAlive || (attacker != null && !attacker.isAlive)) {
 			return;
@@ -338,7 +338,7 @@ public abstract class BattleActor : MonoBehaviour
 				switch (buff.type) {
 				case BuffEffect.Type.NightBird:
 				case BuffEffect.Type.Hiding:
-					return;
+					if (!forceDamage) return; break;
 				case BuffEffect.Type.AbsorbDamage:
 					if (buff.amount <= 0)
 						return;
@@ -407,6 +407,7 @@ public abstract class BattleActor : MonoBehaviour
 			indicate = false;
 		}
 
+		indicate &= !backgroundDamage;
 		// 通信ゲームのときは全端末に送る ローカルはそのまま
 		if (netman) {
 			// 通信するとき
@@ -516,7 +517,7 @@ public abstract class BattleActor : MonoBehaviour
 	#region buff
 
 	public BuffEffect AddBuff(BuffEffect.Type type, float amount, float duration,
-							  PartyBehaviour caster, BuffEffect.CasterType casterType) {
+							  PartyBehaviour caster = null, BuffEffect.CasterType casterType = BuffEffect.CasterType.Ally) {
 		var buff = gameObject.AddComponent<BuffEffect>();
 		buff.Initialize(type, amount, duration, caster, casterType);
 		return buff;
@@ -650,7 +651,7 @@ public abstract class BattleActor : MonoBehaviour
 		}
 	}
 
-	public BattleActorWithDistance[] FindAllEnemiesInRange(float distance, bool includeHiding) {
+	public BattleActorWithDistance[] FindAllEnemiesInRange(float distance, bool includeHiding = false) {
 		if (enemies == null) {
 			enemies = UnityEngine.Object.FindObjectsOfType(typeof(PartyBehaviour))
 						 .Cast<PartyBehaviour>()

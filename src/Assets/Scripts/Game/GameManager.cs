@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using BattleMode = BattleConfig.BattleMode;
 
 [RequireComponent (typeof(NetworkView))]
 public class GameManager : MonoBehaviour {

@@ -67,7 +67,7 @@ public class DisplaySpecialIcons : MonoBehaviour {
 
     protected Texture getTexture(SpecialSkillDisplay.ID id) {        
         int no = 0;
-        if (id == SpecialSkillDisplay.ID.Nothing) {
+        if (id == SpecialSkillDisplay.ID.None) {
             return null;
         }
         else if (id < SpecialSkillDisplay.ID.Active) {

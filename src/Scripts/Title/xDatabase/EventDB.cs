@@ -99,7 +99,7 @@ public class EventTrigger
 
     public EventTrigger(int scenario, int chapter, int category, int index, 
                         PermanentCharID[] memberList, 
-                        float timingMin, float timingMax, Condition[] conditions, Target target) {
+                        float distanceGreater = 0, float distanceLess = 250, Condition[] conditions = null, Target condTarget = Target.None) {
         id.scenario = scenario;
         id.chapter  = chapter;
         id.category = category;
@@ -111,13 +111,13 @@ public class EventTrigger
             members[i] = memberList[i] != null ? memberList[i].ToCharDBID() : new CharDB.ID(-1, -1);
         }
 
-        this.timingMin = timingMin;
-        this.timingMax = timingMax;
+        this.timingMin = distanceGreater;
+        this.timingMax = distanceLess;
         this.conditions = conditions;
         primeCondition = FindPrimeCondition();
         preconditionEvents = conditions.Intersect(eventConditions).ToArray();
 
-        this.target = target;
+        this.target = condTarget;
     }
 
     public EventTrigger(EventTrigger src)

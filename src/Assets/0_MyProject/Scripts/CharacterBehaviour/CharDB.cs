@@ -15,7 +15,7 @@ public sealed class CharDB : MonoBehaviour
 			model = status = 0;
 		}
 
-		public ID(int model, int status)
+		public ID(int model, int status = 0)
 		{
 			this.model  = model;
 			this.status = status;
@@ -44,6 +44,7 @@ public sealed class CharDB : MonoBehaviour
 
 	private void Awake()
 	{
+		if (data == null || data.Count == 0)
 		data = new List<BaseCharData>
 		{
 			new BaseCharData(),

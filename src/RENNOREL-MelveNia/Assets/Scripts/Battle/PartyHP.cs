@@ -207,7 +207,7 @@ public class PartyHP : IndicatorHolder.Node {
             foreach (BuffEffect buff in buffs) {
                 if (buff.type == BuffEffect.Type.DamageOverTime) {
                     ot -= buff.amount;
-                } else if (buff.type == BuffEffect.Type.HealingOverTime) {
+                } else if (buff.type == BuffEffect.Type.HealOverTime) {
                     ot += buff.amount;
                 }
             }

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Linq;
 using System.Collections.Generic;
 
-public class EnemyController : GameControllerBase
+public partial class EnemyController : GameControllerBase
 {
 	private const int TEAM_ID = 1;
 

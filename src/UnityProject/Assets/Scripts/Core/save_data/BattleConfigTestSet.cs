@@ -18,5 +18,18 @@ public class BattleConfigTestSet
 
 	public void Setup()
 	{
+		if (!enable)
+			return;
+
+		BattleConfig bc = BattleConfig.Instance;
+		bc.Mode = BattleConfig.BattleMode.Story;
+		bc.SelectedScenario = scenario;
+		bc.SelectedChapter = chapter;
+		bc.SetTeamMembers(0, Array.ConvertAll(friendSlot, id => CharDBHolder.GetStatus(id)));
+		bc.SetTeamMembers(1, Array.ConvertAll(enemySlot, id => CharDBHolder.GetStatus(id)));
+		for (int i = 0; i < useOnmyoDama.Length; i++)
+			bc.SetOnmyoDama(i, useOnmyoDama[i] ? SaveData.GetLastOnmyoSetting() : null);
+		bc.SetOwnerTeam(0);
+		bc.SetupEventTriggers();
 	}
 }

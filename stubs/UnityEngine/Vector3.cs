@@ -1,0 +1,117 @@
+// Stand-in for UnityEngine.Vector3 (Unity 4).
+using System;
+using System.Globalization;
+
+namespace UnityEngine
+{
+	public partial struct Vector3
+	{
+		public float x, y, z;
+
+		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
+		public Vector3(float x, float y) { this.x = x; this.y = y; z = 0f; }
+
+		public float this[int i]
+		{
+			get { switch (i) { case 0: return x; case 1: return y; case 2: return z; default: throw new IndexOutOfRangeException("Invalid Vector3 index!"); } }
+			set { switch (i) { case 0: x = value; break; case 1: y = value; break; case 2: z = value; break; default: throw new IndexOutOfRangeException("Invalid Vector3 index!"); } }
+		}
+
+		public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
+		public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
+		public static Vector3 up { get { return new Vector3(0f, 1f, 0f); } }
+		public static Vector3 down { get { return new Vector3(0f, -1f, 0f); } }
+		public static Vector3 right { get { return new Vector3(1f, 0f, 0f); } }
+		public static Vector3 left { get { return new Vector3(-1f, 0f, 0f); } }
+		public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
+		public static Vector3 back { get { return new Vector3(0f, 0f, -1f); } }
+
+		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
+		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
+		public Vector3 normalized { get { return Normalize(this); } }
+		public void Normalize() { this = Normalize(this); }
+		public void Set(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
+		public void Scale(Vector3 s) { x *= s.x; y *= s.y; z *= s.z; }
+
+		public static Vector3 Normalize(Vector3 v)
+		{
+			float m = v.magnitude;
+			return m > 1E-05f ? v / m : zero;
+		}
+		public static float Magnitude(Vector3 v) { return v.magnitude; }
+		public static float SqrMagnitude(Vector3 v) { return v.sqrMagnitude; }
+		public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
+		public static Vector3 Cross(Vector3 a, Vector3 b) { return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
+		public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
+		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
+		public static float Angle(Vector3 from, Vector3 to)
+		{
+			return (float)Math.Acos(Mathf.Clamp(Dot(from.normalized, to.normalized), -1f, 1f)) * Mathf.Rad2Deg;
+		}
+		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
+		public static Vector3 Slerp(Vector3 a, Vector3 b, float t)
+		{
+			t = Mathf.Clamp01(t);
+			float ma = a.magnitude, mb = b.magnitude;
+			if (ma < 1E-05f || mb < 1E-05f) return Lerp(a, b, t);
+			Vector3 na = a / ma, nb = b / mb;
+			float ang = Angle(na, nb);
+			if (ang < 1E-03f) return Lerp(a, b, t);
+			Vector3 axis = Cross(na, nb);
+			if (axis.sqrMagnitude < 1E-10f) axis = Cross(na, Math.Abs(na.x) < 0.9f ? right : up);
+			return Quaternion.AngleAxis(ang * t, axis) * na * Mathf.Lerp(ma, mb, t);
+		}
+		public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
+		{
+			Vector3 d = target - current;
+			float m = d.magnitude;
+			if (m <= maxDistanceDelta || m == 0f) return target;
+			return current + d / m * maxDistanceDelta;
+		}
+		public static Vector3 RotateTowards(Vector3 current, Vector3 target, float maxRadiansDelta, float maxMagnitudeDelta)
+		{
+			float mc = current.magnitude, mt = target.magnitude;
+			float m = Mathf.MoveTowards(mc, mt, maxMagnitudeDelta);
+			if (mc < 1E-05f || mt < 1E-05f) return MoveTowards(current, target, maxMagnitudeDelta);
+			float ang = Angle(current, target) * Mathf.Deg2Rad;
+			float t = ang <= maxRadiansDelta || ang == 0f ? 1f : maxRadiansDelta / ang;
+			return Slerp(current / mc, target / mt, t).normalized * m;
+		}
+		public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime, float maxSpeed = Mathf.Infinity)
+		{
+			return SmoothDamp(current, target, ref currentVelocity, smoothTime, maxSpeed, Time.deltaTime);
+		}
+		public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime, float maxSpeed, float deltaTime)
+		{
+			return new Vector3(Mathf.SmoothDamp(current.x, target.x, ref currentVelocity.x, smoothTime, maxSpeed, deltaTime),
+				Mathf.SmoothDamp(current.y, target.y, ref currentVelocity.y, smoothTime, maxSpeed, deltaTime),
+				Mathf.SmoothDamp(current.z, target.z, ref currentVelocity.z, smoothTime, maxSpeed, deltaTime));
+		}
+		public static Vector3 Project(Vector3 v, Vector3 onNormal)
+		{
+			float d = Dot(onNormal, onNormal);
+			return d < Mathf.Epsilon ? zero : onNormal * (Dot(v, onNormal) / d);
+		}
+		public static Vector3 Reflect(Vector3 dir, Vector3 normal) { return dir - 2f * Dot(normal, dir) * normal; }
+		public static Vector3 ClampMagnitude(Vector3 v, float max) { return v.sqrMagnitude > max * max ? v.normalized * max : v; }
+		public static Vector3 Min(Vector3 a, Vector3 b) { return new Vector3(Math.Min(a.x, b.x), Math.Min(a.y, b.y), Math.Min(a.z, b.z)); }
+		public static Vector3 Max(Vector3 a, Vector3 b) { return new Vector3(Math.Max(a.x, b.x), Math.Max(a.y, b.y), Math.Max(a.z, b.z)); }
+
+		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
+		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
+		public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
+		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
+		public static Vector3 operator *(float d, Vector3 a) { return new Vector3(a.x * d, a.y * d, a.z * d); }
+		public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
+		public static bool operator ==(Vector3 a, Vector3 b) { return (a - b).sqrMagnitude < 9.99999944E-11f; }
+		public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
+
+		public override bool Equals(object o) { return o is Vector3 && x.Equals(((Vector3)o).x) && y.Equals(((Vector3)o).y) && z.Equals(((Vector3)o).z); }
+		public override int GetHashCode() { return x.GetHashCode() ^ y.GetHashCode() << 2 ^ z.GetHashCode() >> 2; }
+		public override string ToString() { return ToString("F1"); }
+		public string ToString(string f)
+		{
+			return "(" + x.ToString(f, CultureInfo.InvariantCulture) + ", " + y.ToString(f, CultureInfo.InvariantCulture) + ", " + z.ToString(f, CultureInfo.InvariantCulture) + ")";
+		}
+	}
+}

@@ -11,6 +11,15 @@ namespace Host
 			return Engine.Prefab(new GameObject(name));
 		}
 
+		// a scene started on its own (the host's scene argument) gets the save file and the DataLoader objects it would have found
+		public static void Data()
+		{
+			if (Object.FindObjectOfType(typeof(CharDBHolder)) == null) {
+				SaveData.Load();
+				DataLoaderScene.Compose();
+			}
+		}
+
 		// blank art
 		public static Texture2D Texture()
 		{

@@ -1,5 +1,6 @@
 // The "DataLoader" scene (PreLoadSceneTask loads it additively): the objects later scenes look up by type, kept across
-// level loads and filled from src/Resources/Data/{characters,onmyo,scenarios}.json (what the scene held as inspector values).
+// level loads and filled from the JSON text of src/Resources/Data/{characters,onmyo,scenarios}.txt (.txt: a Unity 4
+// TextAsset), which holds what the scene held as inspector values.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -58,6 +59,7 @@ namespace Host
 			return JsonSerializer.Deserialize<T>(((TextAsset)Resources.Load(path)).text, json);
 		}
 
+		[Scene("DataLoader")]
 		public static void Compose()
 		{
 			var database = new GameObject("CharDB");

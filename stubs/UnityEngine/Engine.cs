@@ -103,6 +103,7 @@ namespace UnityEngine
 			time = realtime = levelTime = fixedAcc = 0; frame = 0; levelName = ""; levelIndex = -1;
 			QuitRequested = false; Quit = null;
 			Time.timeScale = 1f; Time.fixedDeltaTime = 0.02f; Random.seed = 0;
+			Network.Shutdown();
 		}
 
 		/// <summary>Plays one frame.</summary>
@@ -112,6 +113,7 @@ namespace UnityEngine
 			time += FrameTime * Time.timeScale;
 			realtime += FrameTime;
 			Input.BeginFrame();
+			Network.Poll();
 			for (int pass = 0; pass < 8; pass++)
 			{
 				var fresh = Scripts(false).Where(m => !m.started).ToList();

@@ -1,0 +1,35 @@
+// Plays the game as a user does: runs the host as its own process with typed commands, one save folder a player.
+using System;
+using System.Diagnostics;
+using System.IO;
+using Xunit;
+
+public sealed class Player : IDisposable
+{
+	public readonly string Home = Directory.CreateTempSubdirectory("utg-test-").FullName;
+
+	public string SaveFile { get { return Path.Combine(Home, "UTG", "thbsave.dat"); } }
+
+	// runs the host from its first scene (or the scene and Type.field=value pairs in args) with the commands, one a line; returns all it printed
+	public string Run(string commands, params string[] args)
+	{
+		var psi = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false };
+		psi.ArgumentList.Add(typeof(Host.Session).Assembly.Location);
+		foreach (var a in args)
+			psi.ArgumentList.Add(a);
+		psi.Environment["XDG_CONFIG_HOME"] = Home;
+		using (var p = Process.Start(psi)) {
+			var err = p.StandardError.ReadToEndAsync();
+			var output = p.StandardOutput.ReadToEndAsync();
+			p.StandardInput.Write(commands.Replace("\r", "") + "\nquit\n");
+			p.StandardInput.Close();
+			Assert.True(p.WaitForExit(600000), "the host did not end");
+			return output.Result + err.Result;
+		}
+	}
+
+	public void Dispose()
+	{
+		Directory.Delete(Home, true);
+	}
+}

@@ -20,6 +20,23 @@ namespace Host
 			}
 		}
 
+		// parts a scene's scripts move out of view instead of hiding (a page slid aside): `screen` and `click` pass over
+		// root and what it holds while shown() is false
+		static readonly System.Collections.Generic.List<System.Tuple<GameObject, System.Func<bool>>> moved = new System.Collections.Generic.List<System.Tuple<GameObject, System.Func<bool>>>();
+		public static void ShownWhile(GameObject root, System.Func<bool> shown)
+		{
+			moved.RemoveAll(m => m.Item1 == null);
+			moved.Add(System.Tuple.Create(root, shown));
+		}
+		public static bool InView(GameObject g)
+		{
+			foreach (var m in moved)
+				if (m.Item1 != null && !m.Item2())
+					for (var t = g.transform; t != null; t = t.parent)
+						if (t == m.Item1.transform) return false;
+			return true;
+		}
+
 		// blank art
 		public static Texture2D Texture()
 		{

@@ -2,6 +2,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Runtime.CompilerServices;
 using Xunit;
 
 public sealed class Player : IDisposable
@@ -18,6 +19,7 @@ public sealed class Player : IDisposable
 		foreach (var a in args)
 			psi.ArgumentList.Add(a);
 		psi.Environment["XDG_CONFIG_HOME"] = Home;
+		psi.WorkingDirectory = Root(); // the host finds src/Resources from its working folder
 		using (var p = Process.Start(psi)) {
 			var err = p.StandardError.ReadToEndAsync();
 			var output = p.StandardOutput.ReadToEndAsync();
@@ -26,6 +28,11 @@ public sealed class Player : IDisposable
 			Assert.True(p.WaitForExit(600000), "the host did not end");
 			return output.Result + err.Result;
 		}
+	}
+
+	static string Root([CallerFilePath] string here = "")
+	{
+		return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(here), ".."));
 	}
 
 	public void Dispose()

@@ -131,6 +131,7 @@ public class EventDirector : MonoBehaviour {
 		}
 		else {
 			Debug.LogError(string.Format("'{0}' is not found.", typeName));
+			Clean();
 		}
 	}
 

@@ -78,35 +78,35 @@ public class SaveFile
 		get { return playerName; }
 		set
 		{
-			isDirty = (playerName != value);
+			isDirty |= (playerName != value);
 			playerName = value;
 		}
 	}
 	public float VolumeBGM{
 		get{return volumeBGM;}
 		set{
-			isDirty = !(volumeBGM == value);
+			isDirty |= !(volumeBGM == value);
 			volumeBGM = value;
 		}
 	}
 	public float VolumeSE{
 		get{return volumeSE;}
 		set{
-			isDirty = !(volumeSE == value);
+			isDirty |= !(volumeSE == value);
 			volumeSE = value;
 		}
 	}
 	public string LastConnectedIP{
 		get{return lastConnectedIP;}
 		set{
-			isDirty = (lastConnectedIP != value);
+			isDirty |= (lastConnectedIP != value);
 			lastConnectedIP = value;
 		}
 	}
 	public bool UseNAT{
 		get{return useNAT;}
 		set{
-			isDirty = !useNAT.Equals(value);
+			isDirty |= !useNAT.Equals(value);
 			useNAT = value;
 		}
 	}
@@ -114,7 +114,7 @@ public class SaveFile
 	public string MasterServerAddr{
 		get{return masterServerAddr;}
 		set{
-			isDirty = (masterServerAddr != value);
+			isDirty |= (masterServerAddr != value);
 			masterServerAddr = value;
 		}
 	}
@@ -122,7 +122,7 @@ public class SaveFile
 	public string NatFacilitatorAddr {
 		get{return natFacilitatorAddr;}
 		set{
-			isDirty = (natFacilitatorAddr != value);
+			isDirty |= (natFacilitatorAddr != value);
 			natFacilitatorAddr = value;
 		}
 	}
@@ -131,14 +131,14 @@ public class SaveFile
 		get { return startWithBirdview; }
 		set
 		{
-			isDirty = !startWithBirdview.Equals(value);
+			isDirty |= !startWithBirdview.Equals(value);
 			startWithBirdview = value;
 		}
 	}
 	public bool PauseWhenLostFocus {
 		get{ return pauseWhenLostFocus; }
 		set{
-			isDirty = !pauseWhenLostFocus.Equals(value);
+			isDirty |= !pauseWhenLostFocus.Equals(value);
 			pauseWhenLostFocus = value;
 		}
 	}
@@ -146,7 +146,7 @@ public class SaveFile
 		get { return allowSpectateByDefault; }
 		set
 		{
-			isDirty = !allowSpectateByDefault.Equals(value);
+			isDirty |= !allowSpectateByDefault.Equals(value);
 			allowSpectateByDefault = value;
 		}
 	}
@@ -255,7 +255,7 @@ public class SaveFile
 
 	private static string GetFilename()
 	{
-		string documentPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+		string documentPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.DoNotVerify);
 		return documentPath.Replace("\\", "/") + "/UTG" + filename;
 	}
 

@@ -13,7 +13,7 @@
 // the scene, never receives messages, not found by Find/FindObjectsOfType, kept across level loads; objects parented under
 // it later become part of it. Instantiate makes live scene copies of it (see Instantiate.cs).
 //
-// Frame order (Step): time advance (1/30 s scaled by Time.timeScale); Input.BeginFrame; Start of new scripts;
+// Frame order (Step): time advance (1/30 s scaled by Time.timeScale); Input.BeginFrame; Start of new scripts; OnMouseOver;
 // FixedUpdate; Update; coroutines and Invoke; LateUpdate; Component.EngineUpdate of built-in components of active objects;
 // GUI.BeginFrame, OnGUI, GUI.EndFrame; Input.EndFrame; WaitForEndOfFrame coroutines; end-of-frame Destroy; level loads.
 // Script exceptions are printed (as Unity logs them) and the frame goes on.
@@ -37,6 +37,7 @@ namespace UnityEngine
 		internal static readonly Dictionary<string, Object> resources = new Dictionary<string, Object>();
 		static readonly List<Tuple<string, bool, AsyncOperation>> loads = new List<Tuple<string, bool, AsyncOperation>>();
 		static readonly List<string> loaded = new List<string>();
+		static readonly List<List<GameObject>> loadedObjects = new List<List<GameObject>>(); // what each loaded scene's composer made
 		static List<Component> deferred;
 		internal static double time, realtime, levelTime, fixedAcc;
 		internal static int frame;
@@ -52,7 +53,16 @@ namespace UnityEngine
 		/// <summary>Folder holding the Resources/ data (src/Resources); found from the working folder when not set.</summary>
 		public static string ResourceRoot { get; set; }
 		/// <summary>Names of the scenes loaded now (the last non-additive one first, then the additive ones).</summary>
-		public static IList<string> LoadedScenes { get { return loaded.AsReadOnly(); } }
+		public static IList<string> LoadedScenes
+		{
+			get
+			{
+				// an additive scene whose objects are all destroyed (a cutscene that cleaned itself up) is gone
+				for (int i = loaded.Count - 1; i > 0; i--)
+					if (loadedObjects[i].Count > 0 && loadedObjects[i].All(g => g.destroyed)) { loaded.RemoveAt(i); loadedObjects.RemoveAt(i); }
+				return loaded.AsReadOnly();
+			}
+		}
 		/// <summary>Every live GameObject of the scene (inactive ones included), in creation order.</summary>
 		public static IList<GameObject> AllGameObjects { get { return objects.Where(g => !g.destroyed).ToList(); } }
 		public static bool IsComposing { get { return deferred != null; } }
@@ -99,7 +109,7 @@ namespace UnityEngine
 		{
 			foreach (var g in objects.ToList()) if (!g.destroyed && g.transform.parent == null) DestroyNow(g);
 			objects.Clear(); routines.Clear(); invokes.Clear(); doomed.Clear(); scenes.Clear(); sceneOrder.Clear();
-			resources.Clear(); loads.Clear(); loaded.Clear(); deferred = null;
+			resources.Clear(); loads.Clear(); loaded.Clear(); loadedObjects.Clear(); deferred = null;
 			time = realtime = levelTime = fixedAcc = 0; frame = 0; levelName = ""; levelIndex = -1;
 			QuitRequested = false; Quit = null;
 			Time.timeScale = 1f; Time.fixedDeltaTime = 0.02f; Random.seed = 0;
@@ -120,6 +130,7 @@ namespace UnityEngine
 				if (fresh.Count == 0) break;
 				foreach (var m in fresh) if (Live(m) && !m.started) { m.started = true; Call(m, "Start"); }
 			}
+			if (Input.mouseOver != null && !Input.mouseOver.destroyed && Input.mouseOver.activeInHierarchy) Input.mouseOver.SendMessage("OnMouseOver", SendMessageOptions.DontRequireReceiver);
 			fixedAcc += FrameTime * Time.timeScale;
 			for (int i = 0; fixedAcc >= Time.fixedDeltaTime - 1e-6 && i < 10; i++) { fixedAcc -= Time.fixedDeltaTime; Time.inFixed = true; Each("FixedUpdate"); Time.inFixed = false; }
 			Each("Update");
@@ -209,7 +220,7 @@ namespace UnityEngine
 			try { return f.Invoke(m, f.GetParameters().Length == 0 ? NoArgs : args); }
 			catch (TargetInvocationException e) { LogException(e.InnerException); return null; }
 		}
-		internal static void LogException(Exception e) { Debug.LogError(e.GetType().FullName + ": " + e.Message + "\n" + e.StackTrace); }
+		internal static void LogException(Exception e) { if (e is TargetInvocationException && e.InnerException != null) e = e.InnerException; Debug.LogError(e.GetType().FullName + ": " + e.Message + "\n" + e.StackTrace); }
 
 		// ---- life cycle
 		static void Wake(Component c)
@@ -369,12 +380,15 @@ namespace UnityEngine
 				foreach (var g in objects.ToList()) if (!g.destroyed && g.transform.parent == null && !g.keep) DestroyNow(g);
 				foreach (var d in doomed.ToList()) if (!d.Key) doomed.Remove(d);
 				loaded.Clear();
+				loadedObjects.Clear();
 				levelName = name;
 				levelIndex = sceneOrder.IndexOf(name);
 				levelTime = time;
 			}
 			loaded.Add(name);
+			var before = new HashSet<GameObject>(objects);
 			Compose(compose);
+			loadedObjects.Add(objects.Where(g => !before.Contains(g)).ToList());
 			if (op != null) op.done = true;
 			if (!additive && notify) foreach (var m in Scripts(false)) if (Live(m)) Call(m, "OnLevelWasLoaded");
 		}

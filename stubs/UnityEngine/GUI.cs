@@ -1,6 +1,8 @@
 // Stand-in for UnityEngine.GUI (Unity 4 immediate-mode GUI), with GUILayout, GUILayoutOption, GUIStyle, GUISkin, GUIText, GUITexture, Font and TextAnchor: controls draw nothing;
 // each frame's controls are listed for the host, and the host's pending click, typing and slider value reach the controls of the next frame.
+using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -65,7 +67,7 @@ namespace UnityEngine
 		static Rect windowRect;
 		static int fields, lastFields, focus = -1;
 
-		// host: the first enabled button/toggle showing this text in the next frame is clicked; a text field whose text or preceding label is this gets the focus
+		// host: the first enabled button/toggle showing this text in the next frame is clicked; a text field whose text or preceding label is this gets the focus (clicked again, the next field with it)
 		public static void PendingClick(string label) { click = label; }
 		// host: the focused text field (else the first drawn) of the next frame takes this text in place of its own
 		public static void PendingType(string text) { typed = text; }
@@ -115,14 +117,30 @@ namespace UnityEngine
 		{
 			int n = fields++;
 			text = text ?? "";
-			if (click != null && enabled && (click == text || click == lastLabel)) { focus = n; click = null; }
-			if (typed != null && enabled && n == (focus >= 0 && focus < lastFields ? focus : 0)) {
+			// a click on the text or label of several fields ("PASS:") goes to the first; again, to the next one after it
+			if (click != null && enabled && (click == text || click == lastLabel) && (n > focus || !LaterField(click))) { focus = n; focusWindow = windowTitle; click = null; }
+			if (typed != null && enabled && n == Math.Max(Focused() != null ? focus : 0, 0)) {
 				text = max >= 0 && typed.Length > max ? typed.Substring(0, max) : typed;
 				typed = null;
 				focus = n;
+				focusWindow = windowTitle;
 			}
 			Add(kind, mask != '\0' ? new string(mask, text.Length) : text, rect);
 			return text;
+		}
+
+		// the focused field as the last frame drew it (null once its window is gone)
+		static string focusWindow;
+		static Control Focused()
+		{
+			var f = focus >= 0 ? Controls.Where(c => c.kind.EndsWith("Field")).Skip(focus).FirstOrDefault() : null;
+			return f != null && f.window == focusWindow ? f : null;
+		}
+		static bool LaterField(string label)
+		{
+			Func<Control, bool> hit = c => c.enabled && (c.text == label || c.label == label);
+			var f = Focused();
+			return f != null && hit(f) && Controls.Where(c => c.kind.EndsWith("Field")).Skip(focus + 1).Any(hit);
 		}
 
 		internal static float Slider(float value, float left, float right, Rect rect)

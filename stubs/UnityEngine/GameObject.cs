@@ -32,15 +32,18 @@ namespace UnityEngine
 		public bool activeSelf { get { return self; } }
 		public bool activeInHierarchy { get { return self && (tf.parent == null || tf.parent.go.activeInHierarchy); } }
 		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
+		// a script's (de)activation of a prefab asset leaves the asset as composed: its copies still come out as the asset
+		// was made (OnmyoSelectMenu hides its item prefabs, then instantiates them and hides a new copy itself)
 		public void SetActive(bool value)
 		{
-			if (self == value) return;
+			if (self == value || asset && !Engine.IsComposing) return;
 			var was = Engine.ActiveMap(this);
 			self = value;
 			Engine.ActivationChanged(this, was);
 		}
 		public void SetActiveRecursively(bool state)
 		{
+			if (asset && !Engine.IsComposing) return;
 			var was = Engine.ActiveMap(this);
 			foreach (var t in tf.Descendants()) t.go.self = state;
 			Engine.ActivationChanged(this, was);

@@ -11,6 +11,8 @@ namespace UnityEngine
 		static Dictionary<string, float> axes = new Dictionary<string, float>();
 
 		public static Vector3 mousePosition;
+		// host: the object whose collider is under the mouse; its scripts get OnMouseOver each frame, as Unity's mouse events
+		public static GameObject mouseOver;
 
 		// host: a button or mouse button ("mouse 0") goes down in the next frame and up in the frame after
 		public static void Press(string name) { Hold(name); releaseNext.Add(name); }

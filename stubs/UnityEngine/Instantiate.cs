@@ -69,7 +69,7 @@ namespace UnityEngine
 		// can Unity serialize a field of this type
 		static bool Ser(Type t, bool inner)
 		{
-			if (t.IsPrimitive || t.IsEnum || t == typeof(string) || !t.IsArray && t.Assembly == typeof(Object).Assembly) return true;
+			if (t.IsPrimitive || t.IsEnum || t == typeof(string) || !t.IsArray && (t.Assembly == typeof(Object).Assembly || typeof(Object).IsAssignableFrom(t))) return true;
 			if (t.IsArray) return !inner && t.GetArrayRank() == 1 && Ser(t.GetElementType(), true);
 			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return !inner && Ser(t.GetGenericArguments()[0], true);
 			return t.Assembly != typeof(object).Assembly && !t.IsAbstract && !t.IsGenericType && t.IsDefined(typeof(SerializableAttribute), false);

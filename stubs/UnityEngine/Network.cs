@@ -23,6 +23,7 @@ namespace UnityEngine
 		class Peer { internal Socket s; internal int index = -1; internal List<byte> inbuf = new List<byte>(); }
 
 		public static string incomingPassword = "";
+		public static float sendRate = 15f;
 		public static string natFacilitatorIP = "";
 		public static int natFacilitatorPort;
 		public static bool isMessageQueueRunning = true;
@@ -141,7 +142,7 @@ namespace UnityEngine
 		}
 
 		// view IDs here carry no level prefix: the held message queue is what keeps calls out of a loading level
-		public static void SetLevelPrefix(int prefix) { }
+		public static void SetLevelPrefix(int prefix) { sentStates.Clear(); }
 
 		public static void SetSendingEnabled(int group, bool enabled)
 		{
@@ -176,6 +177,32 @@ namespace UnityEngine
 				peers.Add(new Peer { s = s });
 			}
 			foreach (var p in peers.ToArray()) Read(p);
+			SyncStates();
+		}
+
+		// the observed Transforms of the views we own that changed since they were last sent, to every other peer (through the server)
+		static readonly Dictionary<NetworkViewID, string> sentStates = new Dictionary<NetworkViewID, string>();
+		static double lastSync;
+		static void SyncStates()
+		{
+			if (me < 0 || !sending || !isMessageQueueRunning || Engine.realtime - lastSync < 1 / sendRate - 1e-6) return;
+			lastSync = Engine.realtime;
+			foreach (var v in Engine.objects.Where(g => !g.destroyed && g.activeInHierarchy).SelectMany(g => g.comps).OfType<NetworkView>().ToList())
+			{
+				var t = v.observed as Transform;
+				if (v.destroyed || t == null || v.stateSynchronization == NetworkStateSynchronization.Off || !v.isMine) continue;
+				var id = v.viewID;
+				var f = Msg('S', w =>
+				{
+					Arg(w, id); Arg(w, t.position); Arg(w, t.rotation); w.Write(t.childCount);
+					foreach (Transform c in t) { w.Write(c.name); Arg(w, c.localPosition); Arg(w, c.localRotation); }
+				});
+				var key = Convert.ToBase64String(f);
+				string last;
+				if (v.stateSynchronization == NetworkStateSynchronization.ReliableDeltaCompressed && sentStates.TryGetValue(id, out last) && last == key) continue;
+				sentStates[id] = key;
+				Out(id, f, ToOthers, false, me);
+			}
 		}
 
 		static void Read(Peer p)
@@ -214,6 +241,7 @@ namespace UnityEngine
 					guids[p.index] = guid;
 					Send(p, Msg('A', w => { w.Write(p.index); w.Write(myGuid); }));
 					foreach (var b in buffer.ToArray()) Send(p, b.Value);
+					sentStates.Clear();
 					Broadcast("OnPlayerConnected", new NetworkPlayer(p.index));
 					break;
 				}
@@ -268,6 +296,24 @@ namespace UnityEngine
 			case 'X':
 				RemoveRPCs((NetworkViewID)Arg(r));
 				break;
+			case 'S': // the owner's state of an observed Transform
+				{
+					var id = (NetworkViewID)Arg(r);
+					if (isServer) Route(id, f, ToOthers, false, p.index);
+					var v = Find(id);
+					var t = v && !v.isMine ? v.observed as Transform : null;
+					if (t == null) break;
+					t.position = (Vector3)Arg(r);
+					t.rotation = (Quaternion)Arg(r);
+					for (int n = r.ReadInt32(); n > 0; n--)
+					{
+						var c = t.Find(r.ReadString());
+						Vector3 lp = (Vector3)Arg(r);
+						Quaternion lr = (Quaternion)Arg(r);
+						if (c != null) { c.localPosition = lp; c.localRotation = lr; }
+					}
+					break;
+				}
 			case 'B': // the other side closed the connection on purpose
 				Drop(p, NetworkDisconnection.Disconnected);
 				break;
@@ -339,6 +385,7 @@ namespace UnityEngine
 			nextPlayer = 0;
 			buffer.Clear();
 			guids.Clear();
+			sentStates.Clear();
 			held.Clear();
 		}
 

@@ -9,6 +9,7 @@ namespace UnityEngine
 	public sealed partial class RPCAttribute : Attribute { }
 
 	public enum RPCMode { Server = 0, Others = 1, All = 2, OthersBuffered = 5, AllBuffered = 6 }
+	public enum NetworkStateSynchronization { Off = 0, ReliableDeltaCompressed = 1, Unreliable = 2 }
 
 	public partial struct NetworkPlayer
 	{
@@ -37,6 +38,10 @@ namespace UnityEngine
 	{
 		NetworkViewID id;
 		bool hasID;
+		// state synchronization of an observed Transform: the view's owner sends its place and its direct children's (by name)
+		// to the other peers sendRate times a second when it changed (Network.SyncStates)
+		public Component observed;
+		public NetworkStateSynchronization stateSynchronization = NetworkStateSynchronization.ReliableDeltaCompressed;
 
 		public NetworkViewID viewID
 		{

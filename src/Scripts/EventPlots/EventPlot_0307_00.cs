@@ -109,7 +109,7 @@ public class EventPlot_0307_00 : EventPlot
 
 		yield return StartCoroutine (WaitSubtitle ());
 
-		AddSpecaPower (1, 0);
+		AddSpecaPower (1, 12);
 
 		yield return StartCoroutine (Wait (0.5f));
 

@@ -546,6 +546,10 @@ public class EventPlot: MonoBehaviour
                 manager.AddSpecaPower(team, amount);
             }
         }
+        else
+        {
+            print("There is no GameManager!");
+        }
     }
 
     /// <summary> BGM・SE操作 </summary>

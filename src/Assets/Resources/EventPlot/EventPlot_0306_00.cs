@@ -29,7 +29,7 @@ public class EventPlot_0306_00 : EventPlot
 		SystemMessage("敵のパワーゲージが12増加した！");
 		yield return StartCoroutine(WaitSubtitle(0.0f));
 		
-		AddSpecaPower(1, 0.0f);
+		AddSpecaPower(1, 12.0f);
 		
 		// システム「蓬莱山輝夜の攻撃力が上昇した！」
 		PlaySE(EventSE.Good);

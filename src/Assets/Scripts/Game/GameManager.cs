@@ -554,7 +554,7 @@ public class GameManager : MonoBehaviour {
 		if (newTimeRemain < this.timeRemain) {
 			if (this.netman) {
 				if (netman.state != NetworkManager.State.Spectating) {
-					networkView.RPC("SyncTimeCount", RPCMode.Others, newTimeRemain);
+					networkView.RPC("SyncTimeCount", RPCMode.All, newTimeRemain);
 				}
 			}
 			else {

@@ -624,7 +624,7 @@ public class PartyBehaviour : BattleActor
     public void ResetPosition()
     {
         if (netman)
-            networkView.RPC("ResetPositionImpl", RPCMode.Server);
+            networkView.RPC("ResetPositionImpl", RPCMode.All);
         else
             ResetPositionImpl();
     }
@@ -646,7 +646,7 @@ public class PartyBehaviour : BattleActor
         }
 
         if (netman)
-            networkView.RPC("SwitchLeaderCharImpl", RPCMode.Server);
+            networkView.RPC("SwitchLeaderCharImpl", RPCMode.All);
         else
             SwitchLeaderCharImpl();
         return true;
@@ -688,7 +688,7 @@ public class PartyBehaviour : BattleActor
     public void SwitchAutoAttack()
     {
         if (netman)
-            networkView.RPC("SwitchAutoAttackImpl", RPCMode.Server);
+            networkView.RPC("SwitchAutoAttackImpl", RPCMode.All);
         else
             SwitchAutoAttackImpl();
     }
@@ -799,7 +799,7 @@ public class PartyBehaviour : BattleActor
             return;
 
         if (netman)
-            networkView.RPC("MoveToImpl", RPCMode.Server, dest);
+            networkView.RPC("MoveToImpl", RPCMode.All, dest);
         else
             MoveToImpl(dest);
     }
@@ -827,7 +827,7 @@ public class PartyBehaviour : BattleActor
         if (netman)
         {
             if (networkView.isMine)
-                networkView.RPC("FollowImpl", RPCMode.Server, gman.GetActorID(target));
+                networkView.RPC("FollowImpl", RPCMode.All, gman.GetActorID(target));
         }
         else
             FollowImpl(target);
@@ -867,7 +867,7 @@ public class PartyBehaviour : BattleActor
         if (netman)
         {
             if (networkView.isMine)
-                networkView.RPC("JumpToImpl", RPCMode.Server, dest);
+                networkView.RPC("JumpToImpl", RPCMode.All, dest);
         }
         else
             JumpToImpl(dest);
@@ -891,7 +891,7 @@ public class PartyBehaviour : BattleActor
         if (netman)
         {
             if (networkView.isMine)
-                networkView.RPC("KnockBackToImpl", RPCMode.Server, dest);
+                networkView.RPC("KnockBackToImpl", RPCMode.All, dest);
         }
         else
             KnockBackToImpl(dest);
@@ -945,7 +945,7 @@ public class PartyBehaviour : BattleActor
         if (netman)
         {
             if (networkView.isMine)
-                networkView.RPC("DashImpl", RPCMode.Server, dest, speed);
+                networkView.RPC("DashImpl", RPCMode.All, dest, speed);
         }
         else
             DashImpl(dest, speed);
@@ -996,7 +996,7 @@ public class PartyBehaviour : BattleActor
         if (netman)
         {
             if (networkView.isMine)
-                networkView.RPC("AddAttackStateImpl", RPCMode.Server, gman.GetActorID(target));
+                networkView.RPC("AddAttackStateImpl", RPCMode.All, gman.GetActorID(target));
         }
         else
         {
@@ -1018,7 +1018,7 @@ public class PartyBehaviour : BattleActor
         if (netman)
         {
             if (networkView.isMine)
-                networkView.RPC("DieImpl", RPCMode.Server);
+                networkView.RPC("DieImpl", RPCMode.All);
         }
         else
             DieImpl();
@@ -1089,7 +1089,7 @@ public class PartyBehaviour : BattleActor
         if (netman)
         {
             if (networkView.isMine)
-                networkView.RPC("RepopImpl", RPCMode.Server);
+                networkView.RPC("RepopImpl", RPCMode.All);
         }
         else
             RepopImpl();
@@ -1143,7 +1143,7 @@ public class PartyBehaviour : BattleActor
         if (netman)
         {
             if (networkView.isMine)
-                networkView.RPC("ReviveImpl", RPCMode.Server, hp);
+                networkView.RPC("ReviveImpl", RPCMode.All, hp);
         }
         else
             ReviveImpl(hp);

@@ -101,7 +101,7 @@ public class DeckSelectTask
         // メンバーからの除去処理登録
         foreach (var m in memberSlot)
             m.SetClearSlotDelegate((slot) =>
-            { RemoveRepetitionMember(memberSlot[slot].Status); }
+            { RemoveRepetitionMember(memberSlot[slot].Status); UpdatePartySlot(); UpdateTotalCost(); }
         );
 
         BattleConfig bc = BattleConfig.Instance;

@@ -244,6 +244,7 @@ public class NetworkManager : MonoBehaviour {
 	}
 
 	public void ExchangeOnmyoSetting(int teamID, OnmyoDama.Settings setting) {
+		if (setting == null) return; // 陰陽玉なし
 		networkView.RPC("ExchangeOnmyoSettingImpl", RPCMode.AllBuffered, teamID, setting.YIN, setting.YAN);
 	}
 

@@ -80,7 +80,7 @@ public class EventPlot_0306_06 : EventPlot {
 		PlaySE(EventSE.Good);
 		SystemMessage("味方のパワーゲージが3増加した！");
 		yield return StartCoroutine(WaitSubtitle(0f));  // フリーズ防止
-		AddSpecaPower(0, 0);
+		AddSpecaPower(0, 3);
 		
 		
 		// 知力が上がる

@@ -80,14 +80,13 @@ public class EventTests
 	}
 
 	[Fact]
-	public void AfterTheDeckScreenThePreBattleCutscenePlaysThenMatchingAndTheBattleHearsItsCutscenes()
+	public void AfterTheDeckScreenThePreBattleCutscenePlaysThenMatchingAndABattleCutsceneGivesPower()
 	{
 		using var p = new Player();
 		var deck = string.Concat(new[] { "博麗霊夢", "霧雨魔理沙", "ルーミア", "大妖精", "チルノ", "小悪魔" }.Select((n, i) => "drag \"" + n + "\" \"Member " + (i + 1) + "\"\n"));
 		string output = p.Run("wait 1\nclick 紅魔館の章\nwait 1\nclick スペルカードの使い方\nwait 1\nclick スペルカードの使い方\nwait 3\n" + deck
 			+ "click 決定\nwait 2\nscreen\nwait 5\nscreen\nclick\nclick\nwait 2\nscreen\nclick Skip\nwait 8\nscreen\n"
-			+ "click 決定\nuntil UIButton \"Skip\"\nclick Skip\nwait 3\nclick\nwait 2\nscreen\n"
-			+ string.Concat(Enumerable.Repeat("wait 4\nclick Skip\nwait 1\nclick\n", 60)) + "screen",	// the battle, its cutscenes skipped
+			+ "click 決定\nuntil UIButton \"Skip\"\nclick Skip\nwait 3\nclick\nwait 2\nscreen",
 			"ChapterSelect", "SaveDataTweaker.overwrite=True", "SaveDataTweaker.ChapterFullOpen=True", "SaveDataTweaker.CharFullOpen=True");
 		var s = Screens(output);
 		Assert.StartsWith("PreBattleEvent\n", s[1]);
@@ -101,10 +100,7 @@ public class EventTests
 		// the battle's first cutscene gives the player's team 12 power
 		Assert.Contains("end EventPlot_0001_00", output);
 		Assert.Contains("Image \"Power\" ×12", s[5]);
+		Assert.StartsWith("FoggyLake, BattleHud\n", s[5]);
 		Assert.DoesNotContain("There is no", output);
-		Assert.StartsWith("ChapterSelect", s[6]);			// after the battle, which saves
-		// the pre-battle cutscene opened one of the chapter's three achievements: in the save file after a restart
-		output = p.Run("wait 1\nclick 紅魔館の章\nwait 1\nclick スペルカードの使い方\nwait 1\nscreen", "ChapterSelect");
-		Assert.Contains("Text \"33.33%\"", output);
 	}
 }

@@ -156,7 +156,7 @@ namespace Host
 		static void Party(string name, GameObject team, int teamID, int partyID, OutpostBehaviour home, GameObject damage)
 		{
 			var go = Child(team, name);
-			go.AddComponent<NetworkView>().observed = go.transform; // online, the server sends where the party's Leader and Fellow are
+			go.AddComponent<NetworkView>().observed = go.transform; // online, the owner sends where the party's Leader and Fellow are
 			var p = go.AddComponent<PartyBehaviour>();
 			p.teamID = teamID;
 			p.partyID = partyID;

@@ -20,7 +20,7 @@ namespace UnityEngine
 	public static partial class Network
 	{
 		internal const int ToServer = -1, ToOthers = -2, ToAll = -3;
-		class Peer { internal Socket s; internal int index = -1; internal List<byte> inbuf = new List<byte>(); }
+		class Peer { internal Socket s; internal int index = -1; internal List<byte> inbuf = new List<byte>(), outbuf = new List<byte>(); }
 
 		public static string incomingPassword = "";
 		public static float sendRate = 15f;
@@ -177,6 +177,7 @@ namespace UnityEngine
 				peers.Add(new Peer { s = s });
 			}
 			foreach (var p in peers.ToArray()) Read(p);
+			foreach (var p in peers) if (p.s != null && p.outbuf.Count > 0) Flush(p);
 			SyncStates();
 		}
 
@@ -236,7 +237,7 @@ namespace UnityEngine
 					string guid = r.ReadString(), pw = r.ReadString();
 					var err = pw != (incomingPassword ?? "") ? NetworkConnectionError.InvalidPassword
 						: peers.Count(x => x.index > 0) >= maxConnections ? NetworkConnectionError.TooManyConnectedPlayers : NetworkConnectionError.NoError;
-					if (err != NetworkConnectionError.NoError) { Send(p, Msg('J', w => w.Write((int)err))); p.s.Close(); p.s = null; peers.Remove(p); return; }
+					if (err != NetworkConnectionError.NoError) { Send(p, Msg('J', w => w.Write((int)err))); Shut(p); peers.Remove(p); return; }
 					p.index = ++nextPlayer;
 					guids[p.index] = guid;
 					Send(p, Msg('A', w => { w.Write(p.index); w.Write(myGuid); }));
@@ -341,16 +342,36 @@ namespace UnityEngine
 			foreach (var p in peers.ToArray()) if (p.index > 0 && p.index != from && (to <= ToOthers || to == p.index)) Send(p, f);
 		}
 
+		// what a peer that does not read now cannot take waits in its queue (sent again each frame): a run never blocks on another
 		static void Send(Peer p, byte[] f)
 		{
-			try { p.s?.Send(f); } catch (SocketException) { }
+			if (p.s == null) return;
+			p.outbuf.AddRange(f);
+			Flush(p);
+		}
+		static void Flush(Peer p)
+		{
+			try
+			{
+				p.s.Blocking = false;
+				while (p.outbuf.Count > 0) p.outbuf.RemoveRange(0, p.s.Send(p.outbuf.ToArray()));
+			}
+			catch (SocketException e) { if (e.SocketErrorCode != SocketError.WouldBlock) p.outbuf.Clear(); }
+		}
+
+		// sends what is left (for a second at most) and closes
+		static void Shut(Peer p)
+		{
+			try { p.s.Blocking = true; p.s.SendTimeout = 1000; p.s.Send(p.outbuf.ToArray()); } catch (SocketException) { }
+			p.outbuf.Clear();
+			p.s.Close();
+			p.s = null;
 		}
 
 		static void Close(Peer p)
 		{
-			Send(p, Msg('B', w => { }));
-			p.s.Close();
-			p.s = null;
+			p.outbuf.AddRange(Msg('B', w => { }));
+			Shut(p);
 		}
 
 		static void Drop(Peer p, NetworkDisconnection why)

@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.NetworkView, RPCAttribute, RPCMode, NetworkPlayer, NetworkViewID and NetworkMessageInfo (Unity 4 legacy networking).
+// Stand-in for UnityEngine.NetworkView, RPCAttribute, RPCMode, NetworkStateSynchronization, NetworkPlayer, NetworkViewID and NetworkMessageInfo
+// (Unity 4 legacy networking).
 using System;
 using System.Linq;
 using System.Reflection;

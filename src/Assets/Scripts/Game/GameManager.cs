@@ -66,7 +66,7 @@ public class GameManager : MonoBehaviour {
 			additionalInput = value ? AdditionalInput.Yes : AdditionalInput.No;
 		}
 		else {
-			networkView.RPC("SetAdditionalInputImpl", RPCMode.Others, value ? 1 : 0);
+			networkView.RPC("SetAdditionalInputImpl", RPCMode.All, value ? 1 : 0);
 		}
 
 	}
@@ -621,7 +621,7 @@ public class GameManager : MonoBehaviour {
 
 	private void BroadcastGameOver (FinishState finishState) {
 		if (netman) {
-			networkView.RPC("BroadcastGameOverImpl", RPCMode.Others, (int)finishState);
+			networkView.RPC("BroadcastGameOverImpl", RPCMode.All, (int)finishState);
 		}
 		else {
 			BroadcastGameOverImpl((int)finishState);
@@ -749,7 +749,7 @@ public class GameManager : MonoBehaviour {
 		}
 		if (counter) {
 			if (this.netman) {
-				networkView.RPC("InvokeCounterSpecaRP", RPCMode.Others, GetActorID(caster), GetActorID(counter));
+				networkView.RPC("InvokeCounterSpecaRP", RPCMode.All, GetActorID(caster), GetActorID(counter));
 			}
 			else {
 				InvokeCounterSpecaImpl(caster, counter);
@@ -760,7 +760,7 @@ public class GameManager : MonoBehaviour {
 			foreach (BattleActor target in targets) {
 				args.AppendFormat(":" + GetActorID(target).ToString("D2"));
 			}
-			networkView.RPC("InvokeSpecaRP", RPCMode.Others, args.ToString(), direction);
+			networkView.RPC("InvokeSpecaRP", RPCMode.All, args.ToString(), direction);
 		}
 		else {
 			InvokeSpecaImpl(caster, targets, direction);
@@ -814,7 +814,7 @@ public class GameManager : MonoBehaviour {
 
 	public void InvokeOnmyoDama (int teamID) {
 		if (this.netman) {
-			networkView.RPC("InvokeOnmyoDamaRP", RPCMode.Others, teamID);
+			networkView.RPC("InvokeOnmyoDamaRP", RPCMode.All, teamID);
 		}
 		else {
 			InvokeOnmyoDamaRP(teamID);

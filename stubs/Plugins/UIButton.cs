@@ -44,7 +44,6 @@ public class UIStateToggleBtn : AutoSpriteControlBase
 {
 	int m_stateNum;
 
-	public int StateNum { get { return m_stateNum; } }
 	public string StateName { get { return m_stateNum < States.Length ? States[m_stateNum].name : ""; } }
 
 	public void SetToggleState(int s) { m_stateNum = s; }

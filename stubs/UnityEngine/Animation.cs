@@ -22,7 +22,6 @@ namespace UnityEngine
 		public float time, speed = 1, weight;
 		public WrapMode wrapMode;
 		public float length { get { return clip != null ? clip.length : 0; } }
-		public float normalizedTime { get { return length > 0 ? time / length : 0; } set { time = value * length; } }
 	}
 
 	public sealed partial class Animation : Behaviour

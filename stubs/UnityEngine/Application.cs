@@ -5,7 +5,6 @@ namespace UnityEngine
 	{
 		public static void LoadLevel(string name) { Engine.QueueLoad(name, false, false); }
 		public static void LoadLevelAdditive(string name) { Engine.QueueLoad(name, true, false); }
-		public static AsyncOperation LoadLevelAsync(string name) { return Engine.QueueLoad(name, false, true); }
 		public static AsyncOperation LoadLevelAdditiveAsync(string name) { return Engine.QueueLoad(name, true, true); }
 		public static string loadedLevelName { get { return Engine.levelName; } }
 		public static int loadedLevel { get { return Engine.levelIndex; } }

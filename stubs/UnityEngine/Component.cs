@@ -60,7 +60,6 @@ namespace UnityEngine
 	public partial class MonoBehaviour : Behaviour
 	{
 		[NonSerialized] internal bool started;
-		public bool useGUILayout = true;
 
 		public static void print(object message) { Debug.Log(message); }
 
@@ -75,9 +74,7 @@ namespace UnityEngine
 		public void StopAllCoroutines() { Engine.StopRoutines(this); }
 
 		public void Invoke(string methodName, float time) { Engine.invokes.Add(new Engine.Pending { mb = this, method = methodName, at = Engine.time + time, repeat = -1 }); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.invokes.Add(new Engine.Pending { mb = this, method = methodName, at = Engine.time + time, repeat = repeatRate }); }
 		public void CancelInvoke() { Engine.invokes.RemoveAll(p => p.mb == this); }
 		public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(p => p.mb == this && p.method == methodName); }
-		public bool IsInvoking(string methodName) { return Engine.invokes.Any(p => p.mb == this && p.method == methodName); }
 	}
 }

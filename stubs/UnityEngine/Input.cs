@@ -5,8 +5,8 @@ namespace UnityEngine
 {
 	public static partial class Input
 	{
-		// names held down, and those going down or up this frame; a mouse button is named "mouse 0", "mouse 1", ...
-		static HashSet<string> held = new HashSet<string>(), down = new HashSet<string>(), up = new HashSet<string>(), releaseNext = new HashSet<string>();
+		// names held down, and those going down this frame; a mouse button is named "mouse 0", "mouse 1", ...
+		static HashSet<string> held = new HashSet<string>(), down = new HashSet<string>(), releaseNext = new HashSet<string>();
 		static List<KeyValuePair<string, bool>> queued = new List<KeyValuePair<string, bool>>();
 		static Dictionary<string, float> axes = new Dictionary<string, float>();
 
@@ -22,7 +22,6 @@ namespace UnityEngine
 		// host: a click of mouse button 0 (left), 1 (right), ...
 		public static void Click(int button) { Press("mouse " + button); }
 		// host: an axis keeps this value until set again
-		public static void SetAxis(string name, float value) { axes[name] = value; }
 
 		// called by the frame loop at the start and the end of each frame
 		internal static void BeginFrame()
@@ -31,7 +30,7 @@ namespace UnityEngine
 				if (q.Value) {
 					if (held.Add(q.Key)) down.Add(q.Key);
 				} else {
-					if (held.Remove(q.Key)) up.Add(q.Key);
+					held.Remove(q.Key);
 				}
 			}
 			queued.Clear();
@@ -40,17 +39,14 @@ namespace UnityEngine
 		internal static void EndFrame()
 		{
 			down.Clear();
-			up.Clear();
 			foreach (var n in releaseNext) Release(n);
 			releaseNext.Clear();
 		}
 
 		public static bool GetButton(string buttonName) { return held.Contains(buttonName); }
 		public static bool GetButtonDown(string buttonName) { return down.Contains(buttonName); }
-		public static bool GetButtonUp(string buttonName) { return up.Contains(buttonName); }
 		public static bool GetMouseButton(int button) { return held.Contains("mouse " + button); }
 		public static bool GetMouseButtonDown(int button) { return down.Contains("mouse " + button); }
-		public static bool GetMouseButtonUp(int button) { return up.Contains("mouse " + button); }
 		public static float GetAxis(string axisName) { float v; return axes.TryGetValue(axisName, out v) ? v : 0; }
 	}
 }

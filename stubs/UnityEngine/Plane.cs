@@ -12,7 +12,6 @@ namespace UnityEngine
 		public Vector3 normal { get { return m_Normal; } set { m_Normal = value; } }
 		public float distance { get { return m_Distance; } set { m_Distance = value; } }
 
-		public float GetDistanceToPoint(Vector3 p) { return Vector3.Dot(m_Normal, p) + m_Distance; }
 
 		// Unity sets enter to 0 when parallel, and to the (negative) distance when the plane is behind the ray.
 		public bool Raycast(Ray ray, out float enter)

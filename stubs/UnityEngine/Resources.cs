@@ -22,7 +22,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { done = true }; }
 		static string FindRoot()
 		{
 			for (var d = new DirectoryInfo(Directory.GetCurrentDirectory()); d != null; d = d.Parent)

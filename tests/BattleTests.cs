@@ -138,6 +138,41 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void AnOutpostFallsWithItsCutinAndLeavesTheField()
+	{
+		using var p = new Player();
+		// chapter 3 of the first story: outposts of 125. The three parties sent at Outpost 4 again and again (the chapter's
+		// cutscenes clicked through), a screen every half second or second to catch the cut-in
+		string attack = "press Select Group {0}\npoint 16 11\npress Move\nwait 0.5\nscreen\n";
+		string round = string.Format(attack, 1) + string.Format(attack, 2) + string.Format(attack, 3) + "click Skip\nclick\nclick\nwait 1\nscreen\nwait 1\nscreen\n";
+		var s = Screens(p.Run("wait 7\n" + Repeat(round, 30), "BattleTest", "BattleConfig.SelectedChapter=2", "GameManager.timeLimit=200"));
+		int fell = System.Array.FindIndex(s, x => x.Contains("Image \"Outpost Destroyed\""));
+		Assert.True(fell > 0, "no outpost fell");
+		Assert.Contains("Gauge \"Outpost 4 HP/HP Gauge\" 0.", s[fell - 1]);
+		System.Func<string, int> orbs = x => int.Parse(System.Text.RegularExpressions.Regex.Match(x, "Image \"Power\" ×(\\d+)").Groups[1].Value);
+		Assert.True(orbs(s[fell]) >= orbs(s[fell - 1]) + 2, "the fall gives the team two orbs of power");
+		Assert.DoesNotContain("Outpost 4 HP", s.Last());		// its gauge is gone
+		Assert.Contains("Gauge \"Outpost 1 HP/HP Gauge\"", s.Last());
+	}
+
+	[Fact]
+	public void TheEnemyTakingTheHomebaseLosesTheStoryBattleBackToTheChapterList()
+	{
+		using var p = new Player();
+		// chapter 2 of the first story (a homebase of 200): the parties wait behind Outpost 1 without fighting back
+		string wait = "press Select Group {0}\npoint -24 16\npress Move\npress Switch Auto Attack\nwait 0.5\n";
+		string output = p.Run("wait 7\n" + string.Format(wait, 1) + string.Format(wait, 2) + string.Format(wait, 3)
+			+ Repeat("wait 8\nclick Skip\nclick\nclick\nscreen\n", 16), "BattleTest", "BattleConfig.SelectedChapter=1", "GameManager.timeLimit=200");
+		var s = Screens(output);
+		int lost = System.Array.FindIndex(s, x => x.Contains("Image \"Lose\""));
+		Assert.True(lost > 0, "the battle was not lost");
+		Assert.DoesNotContain("Number \"Top/Timer\" 0\n", s[lost]);	// before the time was up
+		Assert.DoesNotContain("Image \"Win\"", output);
+		Assert.DoesNotContain("アンロックされました", output);	// EventData has no lose cutscene for any chapter; nothing unlocks
+		Assert.StartsWith("ChapterSelect", s.Last());
+	}
+
+	[Fact]
 	public void AHomebaseFallingWinsWithTheCutsceneAndUnlocksTheNextChapter()
 	{
 		using var p = new Player();

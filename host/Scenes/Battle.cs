@@ -44,7 +44,8 @@ namespace Host
 			gman.retreatCutin = RetreatCutin("Retreat Cutin");
 			gman.eliminateCutin = RetreatCutin("Eliminate Cutin");
 			gman.outpostDestroyedCutin = Compose.Prefab("Outpost Destroyed Cutin");
-			gman.outpostDestroyedCutin.AddComponent<OutpostDestroyedCutinBehaviour>().panel = Quad(gman.outpostDestroyedCutin, "Panel");
+			var fallen = gman.outpostDestroyedCutin.AddComponent<OutpostDestroyedCutinBehaviour>().panel = Quad(gman.outpostDestroyedCutin, "Panel");
+			fallen.renderer.sharedMaterial.mainTexture.name = "Outpost Destroyed";	// the panel's picture, shown through the cut-in
 			gman.onmyoCutin = OnmyoCutin();
 			gman.notifyPanel = NotifyPanel();
 			gman.minimapMarkerPrefab = MinimapMarker();
@@ -288,7 +289,10 @@ namespace Host
 			foreach (var n in new[] { "PowerUp Speca Fx", "PowerDown Speca Fx", "Heal Speca Fx", "Bind Fx", "Retriet Fx", "DoT Fx",
 				"Night Bird Fx", "Shoukyoku Turret", "Kirenu Slash Fx", "DanmakuKekkai Fx", "Kamikakushi Fx", "Missing Power Fx",
 				"Missing Power Disappear Fx", "Phoenix Fx", "Counter Ready Fx" })
-				Engine.RegisterResource("Speca/" + n, Fx(n, !n.Contains("Turret") && n != "Missing Power Fx"));
+				Engine.RegisterResource("Speca/" + n, Fx(n, n.Contains("Speca Fx") || n.StartsWith("Missing Power") || n == "Kamikakushi Fx")); // the others are a buff's own, kept while it lasts
+			var shoukyoku = (GameObject)Resources.Load("Speca/Shoukyoku Turret"); // a "Turret" for each enemy in range
+			for (int i = 1; i < 12; i++)
+				Child(Child(shoukyoku, "Sub " + i), "Turret").AddComponent<ParticleSystem>().loop = false;
 			var asonde = Fx("Asonde Hosi- Fx", false);
 			asonde.AddComponent<SpecaFxAsonde>();
 			Engine.RegisterResource("Speca/Asonde Hosi- Fx", asonde);

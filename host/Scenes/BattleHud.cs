@@ -24,6 +24,7 @@ namespace Host
 				hud.gauge[i].transform.localScale = hud.gaugeBack[i].transform.localScale = new Vector3(400, 24, 1);
 				hud.subgauge1[i].transform.localScale = hud.subgauge2[i].transform.localScale = new Vector3(160, 8, 1);
 				hud.powerspot[i].transform.localScale = new Vector3(100, 8, 1);
+				hud.powerspot[i].renderer.sharedMaterial.mainTexture.name = "Power Spot " + (i + 1);	// the side that holds the spot
 			}
 			hud.timer = Number(hud.top, "Timer");
 			hud.timer.initialValue = 99;

@@ -148,6 +148,10 @@ namespace Host
 			Child(go, "Sub").AddComponent<AudioSource>().clip = Clip(name);
 			foreach (var n in components.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
 				Fill(go.AddComponent(typeof(SpecaBehaviour).Assembly.GetType(n) ?? typeof(Vignetting).Assembly.GetType(n)));
+			if (go.GetComponent<CreatureBehaviour>() != null) // the dolls play their animation
+				go.AddComponent<Animation>().AddClip(new AnimationClip { name = "idle", length = 1, wrapMode = WrapMode.Loop }, "idle");
+			if (go.GetComponent<CreatureBehaviour>() != null || go.GetComponent<TrapObjectBehaviour>() != null)
+				go.AddComponent<NetworkView>(); // online the server places the summons with Network.Instantiate
 			return Engine.Prefab(go);
 		}
 
@@ -161,14 +165,56 @@ namespace Host
 			return go;
 		}
 
-		// blank art for the public sound and prefab fields left empty
+		// blank art for the public fields left empty: sounds, prefabs (a summon's parts that it moves or tints are children of
+		// its own: Transform, Renderer, ParticleSystem, CreatureCountDown, Hyakuman's fireball and target marks), materials,
+		// bullets; what GameManager gives the actors on the field (BattleActor's markers and damage numbers) stays empty
 		static void Fill(Component c)
 		{
-			foreach (var f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-				if (f.GetValue(c) == null && f.FieldType == typeof(AudioClip))
+			var go = c.gameObject;
+			foreach (var f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance).Where(f => f.DeclaringType != typeof(BattleActor)))
+			{
+				object v = f.GetValue(c);
+				if (v == null && f.FieldType == typeof(AudioClip))
 					f.SetValue(c, Clip(f.Name));
-				else if (f.GetValue(c) == null && f.FieldType == typeof(GameObject))
+				else if (v == null && f.FieldType == typeof(GameObject) && c is HyakumanBehaviour && f.Name != "explosion")
+					f.SetValue(c, Part(go, f.Name));
+				else if (v == null && f.FieldType == typeof(GameObject))
+				{
 					f.SetValue(c, Fx(f.Name, ""));
+					if (f.Name == "DeadFxPrefab") // tinted with debriMaterial
+						((GameObject)f.GetValue(c)).AddComponent<ParticleRenderer>();
+				}
+				else if (v == null && f.FieldType == typeof(Transform))
+					f.SetValue(c, Child(go, f.Name).transform);
+				else if (v == null && f.FieldType == typeof(Renderer))
+					f.SetValue(c, Part(go, f.Name).renderer);
+				else if (v == null && f.FieldType == typeof(ParticleSystem))
+					f.SetValue(c, Child(go, f.Name).AddComponent<ParticleSystem>());
+				else if (v == null && f.FieldType == typeof(CreatureCountDown))
+				{
+					var number = Part(go, f.Name);
+					number.AddComponent<MeshFilter>();
+					number.renderer.sharedMaterial.mainTexture = new Texture2D(256, 32);
+					var countDown = number.AddComponent<CreatureCountDown>();
+					countDown.actor = go;
+					countDown.NumberDisplayRoot = Child(go, "Count Down Root").transform;
+					f.SetValue(c, countDown);
+				}
+				else if (v is Material[] materials)
+					for (int i = 0; i < materials.Length; i++)
+						materials[i] = materials[i] ?? new Material((Shader)null) { name = f.Name + " " + i };
+				else if (v is GameObject[] prefabs)
+					for (int i = 0; i < prefabs.Length; i++)
+						prefabs[i] = prefabs[i] ?? Bullet(f.Name + " " + i);
+			}
+		}
+
+		// a child with a renderer and its own material (the scripts tint it)
+		static GameObject Part(GameObject parent, string name)
+		{
+			var part = Child(parent, name);
+			part.AddComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null) { mainTexture = Host.Compose.Texture() };
+			return part;
 		}
 
 		static AudioClip Clip(string name)

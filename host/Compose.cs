@@ -42,5 +42,31 @@ namespace Host
 		{
 			return new Texture2D(4, 4);
 		}
+
+		// a blank sound of that length
+		public static AudioClip Clip(string name, float length = 0.5f)
+		{
+			return new AudioClip { name = name, length = length };
+		}
+
+		// a child of parent, at its parent's place
+		public static GameObject Child(GameObject parent, string name)
+		{
+			var go = new GameObject(name);
+			go.transform.parent = parent.transform;
+			go.transform.localPosition = Vector3.zero;
+			return go;
+		}
+
+		// an EZ GUI button showing text, with a renderer and a collider, under parent if given
+		public static UIButton Button(string name, string text, GameObject parent)
+		{
+			var go = parent != null ? Child(parent, name) : new GameObject(name);
+			go.AddComponent<MeshRenderer>();
+			go.AddComponent<BoxCollider>();
+			var button = go.AddComponent<UIButton>();
+			button.Text = text;
+			return button;
+		}
 	}
 }

@@ -8,7 +8,6 @@ public class BattleTests
 {
 	const string NoCutscenes = "BattleConfig.Mode=SingleBattle";
 
-	static string[] Screens(string output) { return output.Split("scenes: "); }
 
 	static string Repeat(string commands, int times) { return string.Concat(Enumerable.Repeat(commands, times)); }
 
@@ -16,7 +15,7 @@ public class BattleTests
 	public void MatchingShowsBothTeamsAndItsCountdownLoadsTheStage()
 	{
 		using var p = new Player();
-		var s = Screens(p.Run("wait 1\nscreen\nwait 12\nscreen", "Matching"));
+		var s = Player.Screens(p.Run("wait 1\nscreen\nwait 12\nscreen", "Matching"));
 		Assert.Contains("Text \"紅美鈴\"", s[1]);		// the player's first leader
 		Assert.Contains("Text \"ルーミア\"", s[1]);		// and the other team
 		Assert.Contains("UIButton \"決定\"", s[1]);
@@ -39,7 +38,7 @@ public class BattleTests
 			SaveData.Save();
 			System.Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", home);
 		}
-		var s = Screens(p.Run("wait 1\nscreen\nclick Dropdown 1\nscreen\nclick 太陰「叡智」\nscreen\nwait 12\nscreen", "Matching", "BattleConfig.Mode=OneMan"));
+		var s = Player.Screens(p.Run("wait 1\nscreen\nclick Dropdown 1\nscreen\nclick 太陰「叡智」\nscreen\nwait 12\nscreen", "Matching", "BattleConfig.Mode=OneMan"));
 		Assert.Contains("Text \"歳殺「勇武」\"\nText \"太歳「捲土重来」\"\nUIButton \"▼\"", s[1]);	// the last orb used
 		Assert.Contains("Text \"歳刑「堅牢」\"", s[2]);			// the list opened
 		Assert.Contains("Text \"太陰「叡智」\"\nText \"朱雀「炎帝」\"\nUIButton \"▼\"", s[3]);
@@ -52,7 +51,7 @@ public class BattleTests
 	public void ThePlayerPicksAPartyFiresItsLaserAndLeavesByThePauseMenu()
 	{
 		using var p = new Player();
-		var s = Screens(p.Run("wait 7\nscreen\npress Select Group 3\nwait 0.5\nscreen\nhold Action Skill\nwait 1\nscreen\nwait 2\nrelease Action Skill\nwait 0.2\nscreen\n"
+		var s = Player.Screens(p.Run("wait 7\nscreen\npress Select Group 3\nwait 0.5\nscreen\nhold Action Skill\nwait 1\nscreen\nwait 2\nrelease Action Skill\nwait 0.2\nscreen\n"
 			+ "press Menu\nwait 1\nscreen\nclick タイトルへ戻る\nclick はい\nwait 2\nscreen", "BattleTest", NoCutscenes));
 		Assert.Contains("Text \"難題「姫君の哄笑」\"", s[1]);		// party 2 leads at first
 		Assert.Contains("Text \"結界「博麗大結界」\"", s[2]);		// party 3: Reimu and Udonge
@@ -66,7 +65,7 @@ public class BattleTests
 	public void PartiesFightTakeDamageRetreatAndComeBack()
 	{
 		using var p = new Player();
-		var s = Screens(p.Run(Repeat("wait 4\nscreen\n", 28), "BattleTest", NoCutscenes));
+		var s = Player.Screens(p.Run(Repeat("wait 4\nscreen\n", 28), "BattleTest", NoCutscenes));
 		Assert.Contains("Number \"Top/Timer\" 99", s[1]);
 		Assert.Contains(s, x => x.Contains("Number \"Damage Indicator(Clone)/Damage\""));
 		// a beaten party shows the seconds to its return, and comes back with full health
@@ -82,7 +81,7 @@ public class BattleTests
 	{
 		using var p = new Player();
 		// Kaguya's card (cost 5) weakens every enemy party on the field
-		var s = Screens(p.Run("wait 60\nscreen\npress Spell Card\nwait 1\nscreen\nwait 4\nscreen", "BattleTest", NoCutscenes));
+		var s = Player.Screens(p.Run("wait 60\nscreen\npress Spell Card\nwait 1\nscreen\nwait 4\nscreen", "BattleTest", NoCutscenes));
 		Assert.Contains("Image \"Power\" ×6", s[1]);
 		Assert.DoesNotContain("Downer Effect", s[1]);
 		Assert.Contains("Image \"難題「姫君の哄笑」\"", s[2]);	// the cut-in
@@ -108,7 +107,7 @@ public class BattleTests
 		using var p = new Player();
 		// chapter 6: Meirin and Sakuya together raise a cutscene at the start that strengthens Meirin
 		string output = p.Run("wait 3\nscreen\nclick Skip\nwait 3\nscreen\nclick\nwait 2\nclick\nwait 2\nscreen", "BattleTest");
-		var s = Screens(output);
+		var s = Player.Screens(output);
 		Assert.Contains("begin EventPlot_0005_05", output);
 		Assert.StartsWith("BattleTest, BattleHud, event", s[1]);
 		Assert.Contains("Text \"紅美鈴の攻撃力が上昇した！\"", s[2]);
@@ -119,7 +118,7 @@ public class BattleTests
 	public void TimeUpWithoutDamageIsADrawAndReturnsToTheChapterList()
 	{
 		using var p = new Player();
-		var s = Screens(p.Run("wait 14\nscreen\nwait 12\nscreen", "BattleTest", NoCutscenes, "GameManager.timeLimit=8"));
+		var s = Player.Screens(p.Run("wait 14\nscreen\nwait 12\nscreen", "BattleTest", NoCutscenes, "GameManager.timeLimit=8"));
 		Assert.Contains("Number \"Top/Timer\" 0", s[1]);
 		Assert.Contains("Image \"Draw\"", s[1]);
 		Assert.StartsWith("ChapterSelect", s[2]);
@@ -130,7 +129,7 @@ public class BattleTests
 	{
 		using var p = new Player();
 		string attack = "press Select Group {0}\npoint 16 11\npress Move\nwait 0.5\n";
-		var s = Screens(p.Run("wait 7\n" + string.Format(attack, 1) + string.Format(attack, 2) + string.Format(attack, 3) + "wait 55\nscreen",
+		var s = Player.Screens(p.Run("wait 7\n" + string.Format(attack, 1) + string.Format(attack, 2) + string.Format(attack, 3) + "wait 55\nscreen",
 			"BattleTest", NoCutscenes, "GameManager.timeLimit=50"));
 		Assert.Contains("Gauge \"Outpost 4 HP/HP Gauge\" 0.", s[1]);
 		Assert.Contains("Gauge \"Outpost 1 HP/HP Gauge\" 1.00", s[1]);
@@ -145,7 +144,7 @@ public class BattleTests
 		// cutscenes clicked through), a screen every half second or second to catch the cut-in
 		string attack = "press Select Group {0}\npoint 16 11\npress Move\nwait 0.5\nscreen\n";
 		string round = string.Format(attack, 1) + string.Format(attack, 2) + string.Format(attack, 3) + "click Skip\nclick\nclick\nwait 1\nscreen\nwait 1\nscreen\n";
-		var s = Screens(p.Run("wait 7\n" + Repeat(round, 30), "BattleTest", "BattleConfig.SelectedChapter=2", "GameManager.timeLimit=200"));
+		var s = Player.Screens(p.Run("wait 7\n" + Repeat(round, 30), "BattleTest", "BattleConfig.SelectedChapter=2", "GameManager.timeLimit=200"));
 		int fell = System.Array.FindIndex(s, x => x.Contains("Image \"Outpost Destroyed\""));
 		Assert.True(fell > 0, "no outpost fell");
 		Assert.Contains("Gauge \"Outpost 4 HP/HP Gauge\" 0.", s[fell - 1]);
@@ -163,7 +162,7 @@ public class BattleTests
 		string wait = "press Select Group {0}\npoint -24 16\npress Move\npress Switch Auto Attack\nwait 0.5\n";
 		string output = p.Run("wait 7\n" + string.Format(wait, 1) + string.Format(wait, 2) + string.Format(wait, 3)
 			+ Repeat("wait 8\nclick Skip\nclick\nclick\nscreen\n", 16), "BattleTest", "BattleConfig.SelectedChapter=1", "GameManager.timeLimit=200");
-		var s = Screens(output);
+		var s = Player.Screens(output);
 		int lost = System.Array.FindIndex(s, x => x.Contains("Image \"Lose\""));
 		Assert.True(lost > 0, "the battle was not lost");
 		Assert.DoesNotContain("Number \"Top/Timer\" 0\n", s[lost]);	// before the time was up
@@ -180,7 +179,7 @@ public class BattleTests
 		string attack = "press Select Group {0}\npoint 16 11\npress Move\nwait 0.5\n";
 		string output = p.Run("wait 7\n" + string.Format(attack, 1) + string.Format(attack, 2) + string.Format(attack, 3)
 			+ Repeat("wait 5\nclick Skip\nclick\nclick\nscreen\n", 16), "BattleTest", "BattleConfig.SelectedChapter=1");
-		var s = Screens(output);
+		var s = Player.Screens(output);
 		int win = System.Array.FindIndex(s, x => x.Contains("Image \"Win\""));
 		Assert.True(win > 0, "the battle was not won");
 		Assert.Contains("begin EventPlot_0001_02", output);	// the win cutscene
@@ -198,7 +197,7 @@ public class BattleTests
 			+ "until scenes: Matching\nscreen\nuntil scenes: Hakurei\nwait 2\nclick Skip\nwait 2\nclick\nwait 2\nclick\nwait 2\nclick\nuntil Open\nwait 4\n"
 			+ string.Format(attack, 1) + string.Format(attack, 2) + string.Format(attack, 3) + Repeat("wait 5\nclick Skip\nclick\nclick\nscreen\n", 26),
 			"ChapterSelect", "SaveDataTweaker.overwrite=True", "SaveDataTweaker.CharFullOpen=True");
-		var s = Screens(output);
+		var s = Player.Screens(output);
 		Assert.Contains(s, x => x.StartsWith("Matching") && x.Contains("Text \"宵闇の妖怪\""));	// the chapter's opponents
 		Assert.Contains("Image \"Win\"", output);
 		Assert.Contains("begin EventPlot_0000_04", output);		// the chapter's win cutscene

@@ -6,7 +6,6 @@ using Xunit;
 
 public class EventTests
 {
-	static string[] Screens(string output) { return output.Split("scenes: "); }
 
 	[Fact]
 	public void LinesAreTypedAndAClickFinishesThenAdvancesThem()
@@ -16,7 +15,7 @@ public class EventTests
 		string output = p.Run("click Event Start\nwait 2.4\nscreen\nclick\nscreen\nwait 3\nscreen\nclick\nwait 1.5\nscreen\n"
 			+ string.Concat(Enumerable.Repeat("click\nwait 3\n", 8)) + "screen\nclick\nwait 2\nscreen\n"
 			+ "click Event Start\nwait 1\nclick Skip\nwait 5\nscreen", "EventTest", "EventTestTask.eventNo=4");
-		var s = Screens(output);
+		var s = Player.Screens(output);
 		Assert.Contains("Text \"おめでとう\"", s[1]);			// typed so far
 		Assert.Contains("Text \"おめでとう。これでわたしたちの勝ちね。\"", s[2]);	// a click finishes the line
 		Assert.Contains("Text \"おめでとう。これでわたしたちの勝ちね。\"", s[3]);	// it waits for the next click
@@ -34,7 +33,7 @@ public class EventTests
 	{
 		using var p = new Player();
 		string output = p.Run("click Event Start\nwait 1\nscreen\nclick Skip\nwait 2\nscreen\nwait 5\nscreen\nclick\nwait 2\nscreen", "EventTest", "EventTestTask.chapterNo=4");
-		var s = Screens(output);
+		var s = Player.Screens(output);
 		Assert.Contains("UIButton \"Skip\"", s[1]);
 		Assert.Contains("Event Skip!", output);
 		Assert.Contains("Text \"味方のパワーゲージが3上昇した！\"", s[2]);
@@ -88,7 +87,7 @@ public class EventTests
 			+ "click 決定\nwait 2\nscreen\nwait 5\nscreen\nclick\nclick\nwait 2\nscreen\nclick Skip\nwait 8\nscreen\n"
 			+ "click 決定\nuntil UIButton \"Skip\"\nclick Skip\nwait 3\nclick\nwait 2\nscreen",
 			"ChapterSelect", "SaveDataTweaker.overwrite=True", "SaveDataTweaker.ChapterFullOpen=True", "SaveDataTweaker.CharFullOpen=True");
-		var s = Screens(output);
+		var s = Player.Screens(output);
 		Assert.StartsWith("PreBattleEvent\n", s[1]);
 		Assert.Contains("Text \"スペルカードの使い方\"", s[1]);			// the chapter title
 		Assert.StartsWith("PreBattleEvent, event", s[2]);

@@ -7,7 +7,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Runtime.CompilerServices;
 using System.Threading;
 using Xunit;
 
@@ -166,7 +165,7 @@ public sealed class NetworkTests : IDisposable
 			foreach (var a in args)
 				psi.ArgumentList.Add(a);
 			psi.Environment["XDG_CONFIG_HOME"] = home;
-			psi.WorkingDirectory = Root();
+			psi.WorkingDirectory = Player.Root();
 			p = Process.Start(psi);
 			DataReceivedEventHandler take = (s, e) => {
 				lock (output) {
@@ -217,11 +216,6 @@ public sealed class NetworkTests : IDisposable
 				}
 			} catch (Exception e) when (e is InvalidOperationException || e is IOException) { }
 			p.Dispose();
-		}
-
-		static string Root([CallerFilePath] string here = "")
-		{
-			return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(here), ".."));
 		}
 	}
 }

@@ -30,7 +30,11 @@ public sealed class Player : IDisposable
 		}
 	}
 
-	static string Root([CallerFilePath] string here = "")
+	// what Run returned, cut at each `screen` (the part before the first one comes first)
+	public static string[] Screens(string output) { return output.Split("scenes: "); }
+
+	// the project's root folder
+	internal static string Root([CallerFilePath] string here = "")
 	{
 		return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(here), ".."));
 	}

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 using Area = SpecaBehaviour.AreaType;
@@ -13,10 +12,10 @@ using Filter = SpecaBehaviour.FilterType;
 [Collection("engine")]
 public class RulesTests
 {
-	static void Reset([CallerFilePath] string here = "")
+	static void Reset()
 	{
 		Engine.Reset();
-		Engine.ResourceRoot = Path.Combine(Path.GetDirectoryName(here), "..", "src", "Resources");
+		Engine.ResourceRoot = Path.Combine(Player.Root(), "src", "Resources");
 	}
 
 	// an actor left inactive (no Awake): only its team, health and place matter here

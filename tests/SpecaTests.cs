@@ -8,8 +8,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Text.Json;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -44,13 +44,18 @@ public class SpecaTests
 	}
 
 	// the DataLoader objects, then a BattleTest stage a round with the round's twelve characters
-	static string CastAll([CallerFilePath] string here = "")
+	static string CastAll()
 	{
 		var log = new StringWriter();
 		var console = Console.Out;
+		using var player = new Player();
+		Monitor.Enter(typeof(SaveData)); // the game's save data is static: other tests write players' saves through it
+		string home = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+		Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", player.Home);
 		Console.SetOut(log);
 		try {
-			Engine.ResourceRoot = Path.Combine(Path.GetDirectoryName(here), "..", "src", "Resources");
+			SaveData.ForceReload();
+			Engine.ResourceRoot = Path.Combine(Player.Root(), "src", "Resources");
 			new Host.Session(new[] { "DataLoader" });
 			var all = SpecaRunner.AllCards();
 			for (int round = 0; round * 12 < all.Count; round++) {
@@ -71,13 +76,15 @@ public class SpecaTests
 		finally {
 			Console.SetOut(console);
 			Engine.Reset();
+			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", home);
+			Monitor.Exit(typeof(SaveData));
 		}
 		return log.ToString();
 	}
 
-	static JsonElement[] Cards([CallerFilePath] string here = "")
+	static JsonElement[] Cards()
 	{
-		var data = JsonDocument.Parse(File.ReadAllText(Path.Combine(Path.GetDirectoryName(here), "../src/Resources/Data/characters.txt")));
+		var data = JsonDocument.Parse(File.ReadAllText(Path.Combine(Player.Root(), "src/Resources/Data/characters.txt")));
 		return data.RootElement.EnumerateArray().SelectMany(c => c.GetProperty("status").EnumerateArray())
 			.Where(s => s.TryGetProperty("speca", out _)).Select(s => s.GetProperty("speca")).ToArray();
 	}

@@ -3,6 +3,7 @@
 using System;
 using System.Linq;
 using UnityEngine;
+using static Host.Compose;
 
 namespace Host
 {
@@ -332,19 +333,6 @@ namespace Host
 			turret.AddComponent<AudioSource>().clip = Clip(name);
 			if (oneShot)
 				go.AddComponent<AutoDestroyParticle>();
-			return go;
-		}
-
-		internal static AudioClip Clip(string name, float length = 0.5f)
-		{
-			return new AudioClip { name = name, length = length };
-		}
-
-		internal static GameObject Child(GameObject parent, string name)
-		{
-			var go = new GameObject(name);
-			go.transform.parent = parent.transform;
-			go.transform.localPosition = Vector3.zero;
 			return go;
 		}
 

@@ -2,6 +2,7 @@
 // names, the orb name, the minimap and the team name plates. Blank art.
 using System.Linq;
 using UnityEngine;
+using static Host.Compose;
 
 namespace Host
 {

@@ -2,6 +2,7 @@
 // their skills), the versus panel, the Decide button with its countdown. Blank art.
 using System.Linq;
 using UnityEngine;
+using static Host.Compose;
 
 namespace Host
 {

@@ -2,6 +2,7 @@
 // description and achievements (ChapterAchivement), a Back button, and SaveDataTweaker with its switches off.
 // Buttons: the list items show the scenario or chapter name, "Up", "Down", "Back", achievement panels "実績 1", ...
 using UnityEngine;
+using static Host.Compose;
 
 namespace Host
 {
@@ -16,32 +17,33 @@ namespace Host
 			var scenarioData = (ScenarioData)Object.FindObjectOfType(typeof(ScenarioData));
 
 			var list = new GameObject("Chapter List").AddComponent<ChapterScrollList>();
-			list.UpButton = Button("Up", list.gameObject);
-			list.DownButton = Button("Down", list.gameObject);
-			list.RollingTable = Child("Rolling Table", list.gameObject);
-			list.ScrollListAngle = Child("Scroll List Angle", list.gameObject);
+			list.UpButton = Button("Up", "Up", list.gameObject);
+			list.DownButton = Button("Down", "Down", list.gameObject);
+			list.RollingTable = Child(list.gameObject, "Rolling Table");
+			list.ScrollListAngle = Child(list.gameObject, "Scroll List Angle");
 
 			var achivement = new GameObject("Achivement").AddComponent<ChapterAchivement>();
-			achivement.AchivementRatioText = Child("Achivement Ratio", achivement.gameObject).AddComponent<SpriteText>();
+			achivement.AchivementRatioText = Child(achivement.gameObject, "Achivement Ratio").AddComponent<SpriteText>();
 			achivement.AchivementPanels = new AchivementPanel[AchivementPanels];
 			for (int i = 0; i < AchivementPanels; i++) {
-				var panel = Renderer(Child("Achivement Panel " + (i + 1), achivement.gameObject)).AddComponent<AchivementPanel>();
+				var panel = Renderer(Child(achivement.gameObject, "Achivement Panel " + (i + 1))).AddComponent<AchivementPanel>();
 				panel.openedTexture = Compose.Texture();
 				panel.closedTexture = Compose.Texture();
-				Button("実績 " + (i + 1), panel.gameObject);
+				var label = "実績 " + (i + 1);
+				Button(label, label, panel.gameObject);
 				achivement.AchivementPanels[i] = panel;
 			}
-			achivement.Cursor = Renderer(Child("Cursor", achivement.gameObject));
+			achivement.Cursor = Renderer(Child(achivement.gameObject, "Cursor"));
 			achivement.FaceIcons = new DeckDisplayIcon[2];
 			for (int i = 0; i < achivement.FaceIcons.Length; i++)
-				achivement.FaceIcons[i] = Renderer(Child("Face Icon " + (i + 1), achivement.gameObject)).AddComponent<DeckDisplayIcon>();
+				achivement.FaceIcons[i] = Renderer(Child(achivement.gameObject, "Face Icon " + (i + 1))).AddComponent<DeckDisplayIcon>();
 
 			var task = new GameObject("ChapterSelectTask").AddComponent<ChapterSelectTask>();
 			task.scrollList = list;
 			task.achivement = achivement;
-			task.titleText = Child("Title", task.gameObject).AddComponent<SpriteText>();
-			task.descriptionText = Child("Description", task.gameObject).AddComponent<SpriteText>();
-			task.backButton = Button("Back", task.gameObject);
+			task.titleText = Child(task.gameObject, "Title").AddComponent<SpriteText>();
+			task.descriptionText = Child(task.gameObject, "Description").AddComponent<SpriteText>();
+			task.backButton = Button("Back", "Back", task.gameObject);
 			task.itemPrefab = Compose.Prefab("Chapter Item");
 			task.itemPrefab.AddComponent<UIButton>();
 			task.itemPrefab.AddComponent<BoxCollider>();
@@ -50,25 +52,9 @@ namespace Host
 			new GameObject("SaveDataTweaker").AddComponent<SaveDataTweaker>().scenarioData = scenarioData;
 		}
 
-		static UIButton Button(string text, GameObject parent)
-		{
-			var go = Renderer(Child(text, parent));
-			go.AddComponent<BoxCollider>();
-			var button = go.AddComponent<UIButton>();
-			button.Text = text;
-			return button;
-		}
-
 		static GameObject Renderer(GameObject go)
 		{
 			go.AddComponent<MeshRenderer>();
-			return go;
-		}
-
-		static GameObject Child(string name, GameObject parent)
-		{
-			var go = new GameObject(name);
-			go.transform.parent = parent.transform;
 			return go;
 		}
 	}

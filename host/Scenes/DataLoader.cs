@@ -8,6 +8,7 @@ using System.Reflection;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 using UnityEngine;
+using static Host.Compose;
 
 namespace Host
 {
@@ -73,11 +74,11 @@ namespace Host
 				int model = (int)c.type;
 				while (db.data.Count <= model)
 					db.data.Add(new BaseCharData()); // CharType values without a character keep the indices in line
-				var b = db.data[model] = new BaseCharData { name = c.name, ruby = c.ruby, namePlate = Host.Compose.Texture(), model = Model(c) };
+				var b = db.data[model] = new BaseCharData { name = c.name, ruby = c.ruby, namePlate = Texture(), model = Model(c) };
 				b.charStatus = c.status.Select((s, ex) => new CharStatus {
 					charID = new CharDB.ID(model, ex), baseChar = b, bulletType = new[] { db.defaultBullet1, db.defaultBullet2 },
-					paperdoll = Host.Compose.Texture(), faceIcon = new[] { Host.Compose.Texture(), Host.Compose.Texture() },
-					charDescTexture = Host.Compose.Texture(), skill = s.skill, charSpecaText = s.charSpecaText, charDescText = s.charDescText,
+					paperdoll = Texture(), faceIcon = new[] { Texture(), Texture() },
+					charDescTexture = Texture(), skill = s.skill, charSpecaText = s.charSpecaText, charDescText = s.charDescText,
 					cost = s.cost, hp = s.hp, attack = s.attack, defense = s.defense, intellect = s.intellect, range = s.range, speed = s.speed,
 					speca = s.speca != null ? SpecaPrefab(s.speca) : null,
 				}).ToList();
@@ -106,7 +107,7 @@ namespace Host
 		// a character model: Animation with the clips the battle plays ("wait", "move", "atack1", ...) and a SkinnedMeshRenderer below
 		static GameObject Model(Char c)
 		{
-			var go = Host.Compose.Prefab(c.type.ToString());
+			var go = Prefab(c.type.ToString());
 			var animation = go.AddComponent<Animation>();
 			foreach (var n in new[] { "wait", "move", "atack1" }.Concat(c.clips))
 			{
@@ -127,7 +128,7 @@ namespace Host
 		// a spell card: the SpecaBehaviour whose effect names its SpecaEffects coroutine
 		static GameObject SpecaPrefab(Speca s)
 		{
-			var go = Host.Compose.Prefab(s.effect);
+			var go = Prefab(s.effect);
 			var speca = go.AddComponent<SpecaBehaviour>();
 			speca.specaName = s.specaName;
 			speca.cost = s.cost;
@@ -143,7 +144,7 @@ namespace Host
 		// (the game's scripts or the plug-ins: Vignetting, TwirlEffect)
 		static GameObject Fx(string name, string components)
 		{
-			var go = Host.Compose.Prefab(name);
+			var go = Prefab(name);
 			go.AddComponent<AudioSource>().clip = Clip(name);
 			Child(go, "Sub").AddComponent<AudioSource>().clip = Clip(name);
 			foreach (var n in components.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
@@ -158,7 +159,7 @@ namespace Host
 		// the default bullets: a particle turret (BattleChar tints its renderer and plays its sound)
 		static GameObject Bullet(string name)
 		{
-			var go = Host.Compose.Prefab(name);
+			var go = Prefab(name);
 			go.AddComponent<ParticleEmitter>();
 			go.AddComponent<ParticleRenderer>();
 			go.AddComponent<AudioSource>().clip = Clip(name);
@@ -213,20 +214,8 @@ namespace Host
 		static GameObject Part(GameObject parent, string name)
 		{
 			var part = Child(parent, name);
-			part.AddComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null) { mainTexture = Host.Compose.Texture() };
+			part.AddComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null) { mainTexture = Texture() };
 			return part;
-		}
-
-		static AudioClip Clip(string name)
-		{
-			return new AudioClip { name = name, length = 0.5f };
-		}
-
-		static GameObject Child(GameObject parent, string name)
-		{
-			var go = new GameObject(name);
-			go.transform.parent = parent.transform;
-			return go;
 		}
 	}
 }

@@ -10,6 +10,7 @@ using System;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using static Host.Compose;
 
 namespace Host
 {
@@ -29,7 +30,7 @@ namespace Host
 			var list = CharacterList(); // started before the task, which fills it
 			var task = new GameObject("DeckSelectTask").AddComponent<DeckSelectTask>();
 			task.scenarioData = scenarioData;
-			task.panelPutSE = new AudioClip { name = "panel put", length = 0.3f };
+			task.panelPutSE = Clip("panel put", 0.3f);
 			task.mask = Button("Mask", "", null); // NetworkManager finds it by this name
 			var buttons = new GameObject("Buttons");
 			task.buttons = new[] { Button("Load", "読込", buttons), Button("Save", "保存", buttons), Button("Back", "戻る", buttons), Button("Ok", "決定", buttons) };
@@ -81,7 +82,7 @@ namespace Host
 			list.sortAscButton = Button("Sort Asc", "昇順", sorts);
 			list.sortDescButton = Button("Sort Desc", "降順", sorts);
 			list.sortResetButton = Button("Sort Reset", "リセット", sorts);
-			var toggle = Child("Sort By Value", sorts);
+			var toggle = Child(sorts, "Sort By Value");
 			toggle.AddComponent<MeshRenderer>();
 			toggle.AddComponent<BoxCollider>();
 			list.sortByValueButton = toggle.AddComponent<UIStateToggleBtn>();
@@ -89,7 +90,7 @@ namespace Host
 			list.sortByValueButton.States = new[] { "Hp", "Attack", "Defense", "Intellect", "Range", "Speed" }.Select(n => new TextureAnim { name = n }).ToArray();
 			list.sortByValueButton.SetToggleState(1); // Attack, as the items' value display starts
 			Label("Sort Value", "", toggle).AddComponent<StateText>();
-			list.sortButtonSE = new AudioClip { name = "sort", length = 0.2f };
+			list.sortButtonSE = Clip("sort", 0.2f);
 
 			var item = Compose.Prefab("Character");
 			item.AddComponent<MeshRenderer>();
@@ -110,7 +111,7 @@ namespace Host
 		// a member slot (draggable in the deck, fixed in a saved deck): the character's face, name and cost; the button shows the name
 		static DeckMember Member(string name, GameObject parent, bool withCost)
 		{
-			var go = Child(name, parent);
+			var go = Child(parent, name);
 			go.AddComponent<MeshRenderer>();
 			go.AddComponent<BoxCollider>();
 			go.AddComponent<UIButton>();
@@ -127,7 +128,7 @@ namespace Host
 		// a party of two: its cost and summed values under their labels, and its special skills
 		static DeckDisplayParty Party(string name, GameObject parent)
 		{
-			var go = Child(name, parent);
+			var go = Child(parent, name);
 			Label("Title", "パーティ " + name.Substring(name.Length - 1), go);
 			var party = go.AddComponent<DeckDisplayParty>();
 			party.items = Enum.GetValues(typeof(DeckDisplayParty.DisplayType)).Cast<DeckDisplayParty.DisplayType>().Select(t => {
@@ -167,9 +168,9 @@ namespace Host
 			var slots = go.AddComponent<SaveSlotList>();
 			go.transform.localPosition = new Vector3(SlotsShut, 0, 0);
 			Compose.ShownWhile(go, () => go.transform.localPosition.x < SlotsShut / 2);
-			slots.selected = new AudioClip { name = "selected", length = 0.3f };
+			slots.selected = Clip("selected", 0.3f);
 			slots.labels = Enumerable.Range(1, 10).Select(i => Label("Slot Label " + i, "登録枠 " + i, go)).ToArray();
-			slots.dummyRoot = Child("Empty Slots", go);
+			slots.dummyRoot = Child(go, "Empty Slots");
 			slots.dummyRoot.SetActive(false);
 			var close = Button("Close", "キャンセル", go);
 			close.scriptWithMethodToInvoke = slots;
@@ -184,7 +185,7 @@ namespace Host
 			delete.scriptWithMethodToInvoke = delete.gameObject.AddComponent<DeleteSlot>();
 			delete.methodToInvoke = "OnClick";
 			delete.gameObject.AddComponent<Numbered>().format = "削除 {0}";
-			var members = Child("Members", item);
+			var members = Child(item, "Members");
 			members.AddComponent<SlotMemberGuide>();
 			for (int i = 1; i <= 6; i++)
 				Member("Saved " + i, members, false);
@@ -213,7 +214,7 @@ namespace Host
 				Display(DeckDisplay.DisplayType.SpellcardDescription, Text("Spellcard Description", go)),
 			}).ToArray();
 			detail.specialIcons = SpecialIcons("Skills", go);
-			detail.specaAreaLocator = Child("Speca Area", go);
+			detail.specaAreaLocator = Child(go, "Speca Area");
 			detail.specaAreaLocator.AddComponent<SpriteText>();
 			detail.specaAreaLocator.AddComponent<AreaText>();
 		}
@@ -250,9 +251,9 @@ namespace Host
 			menu.yinDesc = Label("Yin Description", "", menu.gameObject).GetComponent<SpriteText>();
 			Label("Yan Label", "陽", menu.gameObject);
 			menu.yanDesc = Label("Yan Description", "", menu.gameObject).GetComponent<SpriteText>();
-			menu.yinCursor = Child("Yin Cursor", menu.gameObject);
+			menu.yinCursor = Child(menu.gameObject, "Yin Cursor");
 			menu.yinCursor.transform.position = new Vector3(-20, 10, 0);
-			menu.yanCursor = Child("Yan Cursor", menu.gameObject);
+			menu.yanCursor = Child(menu.gameObject, "Yan Cursor");
 			menu.yanCursor.transform.position = new Vector3(20, 10, 0);
 			menu.yinItemPrefab = OrbItem("Yin Item", new Vector3(-15, 10, 0));
 			menu.yanItemPrefab = OrbItem("Yan Item", new Vector3(25, 10, 0));
@@ -265,10 +266,10 @@ namespace Host
 			menu.saveSlotRoot = new GameObject("Saved Sets");
 			menu.mask = Button("Mask", "", null).gameObject;
 			menu.menuSkin = new GUISkin();
-			menu.selectSE = new AudioClip { name = "select", length = 0.3f };
-			menu.deleteSE = new AudioClip { name = "delete", length = 0.3f };
-			menu.hoverSE = new AudioClip { name = "hover", length = 0.1f };
-			menu.saveSE = new AudioClip { name = "save", length = 0.3f };
+			menu.selectSE = Clip("select", 0.3f);
+			menu.deleteSE = Clip("delete", 0.3f);
+			menu.hoverSE = Clip("hover", 0.1f);
+			menu.saveSE = Clip("save", 0.3f);
 
 			var buttons = new GameObject("Buttons");
 			foreach (var b in new[] { new[] { "Load", "ロード", "OnButtonLoad" }, new[] { "Save", "セーブ", "OnButtonSave" },
@@ -301,16 +302,6 @@ namespace Host
 			return go;
 		}
 
-		static UIButton Button(string name, string text, GameObject parent)
-		{
-			var go = parent != null ? Child(name, parent) : new GameObject(name);
-			go.AddComponent<MeshRenderer>();
-			go.AddComponent<BoxCollider>();
-			var button = go.AddComponent<UIButton>();
-			button.Text = text;
-			return button;
-		}
-
 		static DeckDisplay Display(DeckDisplay.DisplayType type, GameObject go)
 		{
 			return new DeckDisplay { displayType = type, gameObject = go };
@@ -318,7 +309,7 @@ namespace Host
 
 		static GameObject Text(string name, GameObject parent)
 		{
-			var go = Child(name, parent);
+			var go = Child(parent, name);
 			go.AddComponent<MeshRenderer>();
 			go.AddComponent<SpriteText>();
 			go.AddComponent<DeckDisplayText>();
@@ -327,7 +318,7 @@ namespace Host
 
 		static DeckDisplayValue Value(string name, GameObject parent)
 		{
-			var go = Child(name, parent);
+			var go = Child(parent, name);
 			go.AddComponent<MeshRenderer>();
 			go.AddComponent<SpriteText>();
 			return go.AddComponent<DeckDisplayValue>();
@@ -335,7 +326,7 @@ namespace Host
 
 		static GameObject Label(string name, string text, GameObject parent)
 		{
-			var go = Child(name, parent);
+			var go = Child(parent, name);
 			go.AddComponent<MeshRenderer>();
 			go.AddComponent<SpriteText>().Text = text;
 			return go;
@@ -343,7 +334,7 @@ namespace Host
 
 		static GameObject Icon(string name, GameObject parent, DeckDisplayIcon.IconType type)
 		{
-			var go = Child(name, parent);
+			var go = Child(parent, name);
 			go.AddComponent<MeshRenderer>();
 			go.AddComponent<DeckDisplayIcon>().iconType = type;
 			return go;
@@ -351,7 +342,7 @@ namespace Host
 
 		static GameObject Star(string name, GameObject parent)
 		{
-			var go = Child(name, parent);
+			var go = Child(parent, name);
 			go.AddComponent<MeshRenderer>();
 			go.AddComponent<DeckDisplayStar>().textures = new[] { Compose.Texture(), Compose.Texture(), Compose.Texture() };
 			return go;
@@ -360,9 +351,9 @@ namespace Host
 		// special skill panels: an icon named after the skill each, on four places; the panel shows the icon's name
 		static DisplaySpecialIcons SpecialIcons(string name, GameObject parent)
 		{
-			var go = Child(name, parent);
+			var go = Child(parent, name);
 			var icons = go.AddComponent<DisplaySpecialIcons>();
-			icons.Locators = Enumerable.Range(1, 4).Select(i => Child("Skill " + i, go).transform).ToArray();
+			icons.Locators = Enumerable.Range(1, 4).Select(i => Child(go, "Skill " + i).transform).ToArray();
 			// each group's icons in the order of their IDs (the group's own name, Passive, Active, Composition, names its first)
 			Func<SpecialSkillDisplay.ID, SpecialSkillDisplay.ID, Texture[]> textures = (from, to) =>
 				Enum.GetNames(typeof(SpecialSkillDisplay.ID)).Where(n => n != "Passive" && n != "Active" && n != "Composition")
@@ -374,13 +365,6 @@ namespace Host
 			icons.PanelPrefab = Compose.Prefab("Skill Panel");
 			icons.PanelPrefab.AddComponent<MeshRenderer>();
 			return icons;
-		}
-
-		static GameObject Child(string name, GameObject parent)
-		{
-			var go = new GameObject(name);
-			go.transform.parent = parent.transform;
-			return go;
 		}
 	}
 

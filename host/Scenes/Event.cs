@@ -4,6 +4,7 @@
 using System;
 using System.Linq;
 using UnityEngine;
+using static Host.Compose;
 
 namespace Host
 {
@@ -93,9 +94,8 @@ namespace Host
 
 		static GameObject Child(GameObject parent, string name, int layer)
 		{
-			var go = new GameObject(name);
+			var go = Compose.Child(parent, name);
 			go.layer = layer;
-			go.transform.parent = parent.transform;
 			return go;
 		}
 
@@ -105,11 +105,6 @@ namespace Host
 			var go = Child(parent, name, layer);
 			go.AddComponent<MeshRenderer>().material.mainTexture = Compose.Texture();
 			return go;
-		}
-
-		static AudioClip Clip(string name)
-		{
-			return new AudioClip { name = name, length = 0.5f };
 		}
 	}
 }

@@ -2,6 +2,7 @@
 // background scenes ("Title BG Hakurei", "Title BG Kouma", "Title BG Hakugyoku") and "ConfigMenu". Blank art throughout.
 using System.Linq;
 using UnityEngine;
+using static Host.Compose;
 
 namespace Host
 {
@@ -144,13 +145,6 @@ namespace Host
 			if (animation.clip == null)
 				animation.clip = clip;
 			return animation;
-		}
-
-		static GameObject Child(GameObject parent, string name)
-		{
-			var go = new GameObject(name);
-			go.transform.parent = parent.transform;
-			return go;
 		}
 	}
 }

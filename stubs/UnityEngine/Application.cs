@@ -11,7 +11,7 @@ namespace UnityEngine
 		public static bool isLoadingLevel { get { return Engine.IsLoading; } }
 		public static bool isPlaying { get { return true; } }
 		public static void OpenURL(string url) { }
-		public static void Quit() { Engine.Broadcast("OnApplicationQuit"); Engine.Signal("quit"); }
+		public static void Quit() { Engine.Broadcast("OnApplicationQuit"); Engine.RequestQuit(); }
 	}
 
 	public sealed partial class Time

@@ -18,18 +18,12 @@ namespace UnityEngine
 		public string tag { get { return go.tag; } set { go.tag = value; } }
 		internal override string NameGet() { return go.name; }
 		internal override void NameSet(string v) { go.name = v; }
-		public bool CompareTag(string t) { return go.tag == t; }
 
 		public T GetComponent<T>() where T : Component { return go.GetComponent<T>(); }
 		public Component GetComponent(Type t) { return go.GetComponent(t); }
-		public Component GetComponent(string t) { return go.GetComponent(t); }
 		public T[] GetComponents<T>() where T : Component { return go.GetComponents<T>(); }
-		public Component[] GetComponents(Type t) { return go.GetComponents(t); }
 		public T GetComponentInChildren<T>() where T : Component { return go.GetComponentInChildren<T>(); }
-		public Component GetComponentInChildren(Type t) { return go.GetComponentInChildren(t); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : Component { return go.GetComponentsInChildren<T>(includeInactive); }
-		public Component[] GetComponentsInChildren(Type t, bool includeInactive = false) { return go.GetComponentsInChildren(t, includeInactive); }
-		public T GetComponentInParent<T>() where T : Component { return go.GetComponentInParent<T>(); }
 
 		public void SendMessage(string m) { go.SendMessage(m); }
 		public void SendMessage(string m, object v) { go.SendMessage(m, v); }
@@ -39,7 +33,6 @@ namespace UnityEngine
 		public void BroadcastMessage(string m, object v) { go.BroadcastMessage(m, v); }
 		public void BroadcastMessage(string m, object v, SendMessageOptions o) { go.BroadcastMessage(m, v, o); }
 		public void BroadcastMessage(string m, SendMessageOptions o) { go.BroadcastMessage(m, o); }
-		public void SendMessageUpwards(string m, object v = null, SendMessageOptions o = SendMessageOptions.RequireReceiver) { go.SendMessageUpwards(m, v, o); }
 	}
 
 	public partial class Behaviour : Component
@@ -74,7 +67,5 @@ namespace UnityEngine
 		public void StopAllCoroutines() { Engine.StopRoutines(this); }
 
 		public void Invoke(string methodName, float time) { Engine.invokes.Add(new Engine.Pending { mb = this, method = methodName, at = Engine.time + time, repeat = -1 }); }
-		public void CancelInvoke() { Engine.invokes.RemoveAll(p => p.mb == this); }
-		public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(p => p.mb == this && p.method == methodName); }
 	}
 }

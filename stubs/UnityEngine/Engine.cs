@@ -1,7 +1,7 @@
 // Not a Unity type: the host-facing core that plays Unity's part (frame loop, messages, coroutines, scenes).
 //
 // Host API: RegisterScene(name, compose), RegisterResource(path, asset), Prefab(obj), Compose(action), Start(firstScene),
-// Step(), Run(seconds), Reset(), LoadedScenes, AllGameObjects, ResourceRoot, Broadcast(message, args), QuitRequested / Quit.
+// Step(), Run(seconds), Reset(), LoadedScenes, AllGameObjects, ResourceRoot, QuitRequested / Quit.
 //
 // Composing. A composer (the Action registered for a scene name) builds the scene in code: new GameObject(...),
 // AddComponent<T>(), public fields set afterwards. In Unity, scene objects get their serialized fields BEFORE Awake, so
@@ -65,7 +65,7 @@ namespace UnityEngine
 		}
 		/// <summary>Every live GameObject of the scene (inactive ones included), in creation order.</summary>
 		public static IList<GameObject> AllGameObjects { get { return objects.Where(g => !g.destroyed).ToList(); } }
-		public static bool IsComposing { get { return deferred != null; } }
+		internal static bool IsComposing { get { return deferred != null; } }
 
 		public static void RegisterScene(string name, Action compose) { if (!scenes.ContainsKey(name)) sceneOrder.Add(name); scenes[name] = compose; }
 		public static void RegisterResource(string path, Object asset) { resources[path] = asset; Prefab(asset); }
@@ -77,7 +77,7 @@ namespace UnityEngine
 				foreach (var t in go.transform.root.Descendants()) { t.go.asset = true; objects.Remove(t.go); deferred?.RemoveAll(c => c.go == t.go); }
 			return obj;
 		}
-		internal static void Signal(string what) { if (what == "quit") { QuitRequested = true; Quit?.Invoke(); } }
+		internal static void RequestQuit() { QuitRequested = true; Quit?.Invoke(); }
 
 		/// <summary>Runs build code with Awake/OnEnable deferred until it returns (see the header).</summary>
 		public static void Compose(Action build)
@@ -165,7 +165,7 @@ namespace UnityEngine
 		static void Each(string message) { foreach (var m in Scripts(true)) if (Live(m)) Call(m, message); }
 
 		/// <summary>Sends a message (e.g. a network event) to every running script, as Unity does.</summary>
-		public static void Broadcast(string message, params object[] args)
+		internal static void Broadcast(string message, params object[] args)
 		{
 			foreach (var m in Scripts(false)) if (Live(m)) { var f = Find(m.GetType(), message, args.Length); if (f != null) Run(m, f, args); }
 		}

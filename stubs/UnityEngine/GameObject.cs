@@ -27,9 +27,7 @@ namespace UnityEngine
 		public GameObject gameObject { get { return this; } }
 		public int layer { get; set; }
 		public string tag { get { return tagName; } set { tagName = value ?? "Untagged"; } }
-		public bool CompareTag(string t) { return tagName == t; }
 
-		public bool activeSelf { get { return self; } }
 		public bool activeInHierarchy { get { return self && (tf.parent == null || tf.parent.go.activeInHierarchy); } }
 		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 		// a script's (de)activation of a prefab asset leaves the asset as composed: its copies still come out as the asset
@@ -71,7 +69,6 @@ namespace UnityEngine
 
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
 		public Component GetComponent(Type t) { return comps.FirstOrDefault(c => !c.destroyed && t.IsInstanceOfType(c)); }
-		public Component GetComponent(string t) { return comps.FirstOrDefault(c => !c.destroyed && c.GetType().Name == t); }
 		public T[] GetComponents<T>() where T : Component { return (T[])GetComponents(typeof(T)); }
 		public Component[] GetComponents(Type t) { return Typed(t, comps.Where(c => !c.destroyed && t.IsInstanceOfType(c))); }
 		public T GetComponentInChildren<T>() where T : Component { return (T)GetComponentInChildren(typeof(T)); }
@@ -80,11 +77,6 @@ namespace UnityEngine
 		public Component[] GetComponentsInChildren(Type t, bool includeInactive = false)
 		{
 			return Typed(t, tf.Descendants().Where(x => includeInactive || x.go.activeInHierarchy).SelectMany(x => x.go.comps).Where(c => !c.destroyed && t.IsInstanceOfType(c)));
-		}
-		public T GetComponentInParent<T>() where T : Component
-		{
-			for (var p = tf; p != null; p = p.parent) { var c = p.go.GetComponent<T>(); if (c && p.go.activeInHierarchy) return c; }
-			return null;
 		}
 		static Component[] Typed(Type t, IEnumerable<Component> src)
 		{
@@ -95,18 +87,17 @@ namespace UnityEngine
 		}
 
 		// messages
-		public void SendMessage(string m) { Send(m, null, false, SendMessageOptions.RequireReceiver, 0); }
-		public void SendMessage(string m, object v) { Send(m, v, true, SendMessageOptions.RequireReceiver, 0); }
-		public void SendMessage(string m, object v, SendMessageOptions o) { Send(m, v, true, o, 0); }
-		public void SendMessage(string m, SendMessageOptions o) { Send(m, null, false, o, 0); }
-		public void BroadcastMessage(string m) { Send(m, null, false, SendMessageOptions.RequireReceiver, 1); }
-		public void BroadcastMessage(string m, object v) { Send(m, v, true, SendMessageOptions.RequireReceiver, 1); }
-		public void BroadcastMessage(string m, object v, SendMessageOptions o) { Send(m, v, true, o, 1); }
-		public void BroadcastMessage(string m, SendMessageOptions o) { Send(m, null, false, o, 1); }
-		public void SendMessageUpwards(string m, object v = null, SendMessageOptions o = SendMessageOptions.RequireReceiver) { Send(m, v, true, o, 2); }
-		void Send(string m, object v, bool hasArg, SendMessageOptions o, int mode)
+		public void SendMessage(string m) { Send(m, null, false, SendMessageOptions.RequireReceiver, false); }
+		public void SendMessage(string m, object v) { Send(m, v, true, SendMessageOptions.RequireReceiver, false); }
+		public void SendMessage(string m, object v, SendMessageOptions o) { Send(m, v, true, o, false); }
+		public void SendMessage(string m, SendMessageOptions o) { Send(m, null, false, o, false); }
+		public void BroadcastMessage(string m) { Send(m, null, false, SendMessageOptions.RequireReceiver, true); }
+		public void BroadcastMessage(string m, object v) { Send(m, v, true, SendMessageOptions.RequireReceiver, true); }
+		public void BroadcastMessage(string m, object v, SendMessageOptions o) { Send(m, v, true, o, true); }
+		public void BroadcastMessage(string m, SendMessageOptions o) { Send(m, null, false, o, true); }
+		void Send(string m, object v, bool hasArg, SendMessageOptions o, bool broadcast)
 		{
-			IEnumerable<Transform> ts = mode == 0 ? new[] { tf } : mode == 1 ? tf.Descendants().ToList() : tf.Ancestors();
+			IEnumerable<Transform> ts = broadcast ? tf.Descendants().ToList() : new[] { tf };
 			bool got = false;
 			foreach (var t in ts)
 				if (t.go.activeInHierarchy)
@@ -130,7 +121,5 @@ namespace UnityEngine
 			}
 			return Engine.objects.FirstOrDefault(g => !g.destroyed && g.name == name && g.activeInHierarchy);
 		}
-		public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
-		public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.objects.Where(g => !g.destroyed && g.tagName == tag && g.activeInHierarchy).ToArray(); }
 	}
 }

@@ -15,7 +15,6 @@ namespace UnityEngine
 		internal virtual string NameGet() { return objName; }
 		internal virtual void NameSet(string v) { objName = v; }
 		public string name { get { return NameGet(); } set { NameSet(value); } }
-		public int GetInstanceID() { return id; }
 		public override string ToString() { return destroyed ? "null" : name + " (" + GetType().FullName + ")"; }
 
 		// Unity's fake null: a destroyed object equals null

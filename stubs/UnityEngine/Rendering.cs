@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's rendering types (Unity 4): Renderer family, Material, Shader, Texture, Mesh, MeshFilter, Projector, Light, RenderSettings, GL, Terrain. They keep their state and draw nothing.
+// Stand-in for UnityEngine's rendering types (Unity 4): Renderer family, Material, Shader, Texture, Mesh, MeshFilter, Projector, RenderSettings, GL, Terrain. They keep their state and draw nothing.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -132,10 +132,6 @@ namespace UnityEngine
 		public Material material;
 		// the old name the scripts also use
 		public float orthoGraphicSize { get { return orthographicSize; } set { orthographicSize = value; } }
-	}
-
-	public sealed partial class Light : Behaviour
-	{
 	}
 
 	public enum FogMode { Linear = 1, Exponential = 2, ExponentialSquared = 3 }

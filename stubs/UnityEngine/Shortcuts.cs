@@ -7,7 +7,6 @@ namespace UnityEngine
 		public AudioSource audio { get { return go.audio; } }
 		public Camera camera { get { return go.camera; } }
 		public Animation animation { get { return go.animation; } }
-		public Light light { get { return go.light; } }
 		public Collider collider { get { return go.collider; } }
 		public ParticleEmitter particleEmitter { get { return go.particleEmitter; } }
 		public ParticleSystem particleSystem { get { return go.particleSystem; } }
@@ -20,7 +19,6 @@ namespace UnityEngine
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
-		public Light light { get { return GetComponent<Light>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }

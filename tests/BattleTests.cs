@@ -29,15 +29,10 @@ public class BattleTests
 	public void TheOrbPickedFromTheDropdownGoesIntoTheBattle()
 	{
 		using var p = new Player();
-		lock (typeof(SaveData)) { // two saved orb sets
-			string home = System.Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
-			System.Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", p.Home);
-			SaveData.ForceReload();
+		p.Save(() => { // two saved orb sets
 			SaveData.SetOnmyoSaveData(0, new OnmyoDama.Settings { YIN = 1, YAN = 1 });
 			SaveData.SetOnmyoSaveData(1, new OnmyoDama.Settings { YIN = 2, YAN = 2 });
-			SaveData.Save();
-			System.Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", home);
-		}
+		});
 		var s = Player.Screens(p.Run("wait 1\nscreen\nclick Dropdown 1\nscreen\nclick 太陰「叡智」\nscreen\nwait 12\nscreen", "Matching", "BattleConfig.Mode=OneMan"));
 		Assert.Contains("Text \"歳殺「勇武」\"\nText \"太歳「捲土重来」\"\nUIButton \"▼\"", s[1]);	// the last orb used
 		Assert.Contains("Text \"歳刑「堅牢」\"", s[2]);			// the list opened

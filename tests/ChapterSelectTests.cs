@@ -6,18 +6,6 @@ using Xunit;
 
 public class ChapterSelectTests
 {
-	// changes the player's save file as the game would (SaveData on the player's folder)
-	static void Save(Player p, Action change)
-	{
-		lock (typeof(SaveData)) {
-			string home = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
-			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", p.Home);
-			SaveData.ForceReload();
-			change();
-			SaveData.Save();
-			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", home);
-		}
-	}
 
 	[Fact]
 	public void FreshSaveListsOnlyTheFirstScenarioAndChapter()
@@ -38,7 +26,7 @@ public class ChapterSelectTests
 	static Player ToMatching(out string commands)
 	{
 		var p = new Player();
-		Save(p, () => {
+		p.Save(() => {
 			SaveData.SetPlayerName("Reimu");
 			foreach (var c in new[] { CharType.Rumia, CharType.Daiyousei, CharType.Cirno, CharType.Koakuma })
 				SaveData.UnlockChar(c);
@@ -89,7 +77,7 @@ public class ChapterSelectTests
 	public void ChapterUnlockedInTheSaveFileIsListedAfterRestart()
 	{
 		using var p = new Player();
-		Save(p, () => SaveData.UnlockScenario(0, 1));
+		p.Save(() => SaveData.UnlockScenario(0, 1));
 		string output = p.Run("wait 1\nclick 紅魔館の章\nwait 1\nclick Up\nwait 1\nscreen", "ChapterSelect");
 		Assert.Contains("UIButton \"新しい遊び\" (disabled)", output);
 		Assert.Contains("Text \"湖の妖精たちを相手に、スペルカードの使い方を覚える。\"", output);

@@ -79,17 +79,12 @@ public class DeckTests
 	public void OrbSetIsSavedLoadedAndDeleted()
 	{
 		using var p = new Player();
-		lock (typeof(SaveData)) { // the parts a story battle gives
-			string home = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
-			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", p.Home);
-			SaveData.ForceReload();
+		p.Save(() => { // the parts a story battle gives
 			for (int i = 0; i < 3; i++) {
 				SaveData.ObtainOnmyoPartsYIN(i);
 				SaveData.ObtainOnmyoPartsYAN(i);
 			}
-			SaveData.Save();
-			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", home);
-		}
+		});
 		var screens = p.Run("wait 1\nclick 陰陽玉\nwait 2\nscreen\nclick 歳刑「堅牢」\nclick 大将軍「三宝荒神」\nclick セーブ\nscreen\nclick 戻る\nwait 2\nscreen", "DeckSelect").Split("scenes: ");
 		Assert.Contains("UIButton \"太陰「叡智」\"", screens[1]);
 		Assert.DoesNotContain("黄幡「機先」", screens[1]);

@@ -30,6 +30,19 @@ public sealed class Player : IDisposable
 		}
 	}
 
+	// changes this player's save file as the game would (the game's static SaveData, pointed at the player's folder)
+	public void Save(Action change)
+	{
+		lock (typeof(SaveData)) {
+			string home = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Home);
+			SaveData.ForceReload();
+			change();
+			SaveData.Save();
+			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", home);
+		}
+	}
+
 	// what Run returned, cut at each `screen` (the part before the first one comes first)
 	public static string[] Screens(string output) { return output.Split("scenes: "); }
 

@@ -1,5 +1,10 @@
 // Deck building, save slots, character detail and orb select (issue 7), played from the "DeckSelect" scene.
 using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
+using System.Text.RegularExpressions;
 using Xunit;
 
 public class DeckTests
@@ -97,6 +102,25 @@ public class DeckTests
 		Assert.Contains("Text \"味方パーティの防御力が20上がる。\"", screens[2]);
 		Assert.Contains("Window \"確認\"", screens[3]);
 		Assert.StartsWith("DeckSelect", screens[4]);
-		Assert.DoesNotContain("登録枠 1", p.Run("wait 1\nclick ロード\nscreen", "OnmyoSelect"));
+		string later = p.Run("wait 1\nclick ロード\nscreen", "OnmyoSelect");
+		Assert.DoesNotContain("登録枠 1", later);
+		Assert.Contains("Text \"陰\"\nText \"味方パーティの防御力が20上がる。\"\nText \"陽\"\nText \"敵パーティ全員に", later);	// the pair left with, chosen again
+	}
+
+	[Fact]
+	public void EachValueSortListsTheCharactersInThatOrderBothWays()
+	{
+		using var p = new Player();
+		// the value toggle's first click sorts by its Attack, the next ones go on: Defense, Intellect, Range, then Speed; 昇順 puts the highest first
+		var screens = Player.Screens(p.Run("wait 1\nclick 能力順\nclick 能力順\nclick 能力順\nclick 能力順\nscreen\nclick 降順\nscreen\nclick 能力順\nscreen\nclick 昇順\nscreen", AllCharacters));
+		var stats = new Dictionary<string, JsonElement>();
+		foreach (var c in JsonDocument.Parse(File.ReadAllText(Path.Combine(Player.Root(), "src", "Resources", "Data", "characters.txt"))).RootElement.EnumerateArray())
+			for (int i = 0; i < c.GetProperty("status").GetArrayLength(); i++)
+				stats[c.GetProperty("name").GetString() + (i > 0 ? " " + new string('★', i + 1) : "")] = c.GetProperty("status")[i];
+		Func<int, string, double[]> listed = (n, stat) => Regex.Matches(screens[n], "UIListItem \"(.*?)\"").Select(m => stats[m.Groups[1].Value].GetProperty(stat).GetDouble()).ToArray();
+		Assert.Equal(listed(1, "range").OrderByDescending(v => v), listed(1, "range"));
+		Assert.Equal(listed(2, "range").OrderBy(v => v), listed(2, "range"));
+		Assert.Equal(listed(3, "speed").OrderBy(v => v), listed(3, "speed"));
+		Assert.Equal(listed(4, "speed").OrderByDescending(v => v), listed(4, "speed"));
 	}
 }

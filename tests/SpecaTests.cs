@@ -61,7 +61,7 @@ public class SpecaTests
 			for (int round = 0; round * 12 < all.Count; round++) {
 				var members = all.Skip(round * 12).Take(12).Concat(all).Take(12).ToArray(); // the last round filled up with cards already cast
 				var config = BattleConfig.Instance;
-				config.Mode = BattleConfig.BattleMode.SingleBattle;
+				config.SelectedScenario = 5; // past the story's last: no cutscene stops the casts
 				config.SetTeamMembers(0, members.Take(6).ToArray());
 				config.SetTeamMembers(1, members.Skip(6).ToArray());
 				config.SetOwnerTeam(0);

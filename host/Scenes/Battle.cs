@@ -29,7 +29,7 @@ namespace Host
 			var gmObject = new GameObject("GameManager");
 			gmObject.AddComponent<NetworkView>();
 			var gman = gmObject.AddComponent<GameManager>();
-			gman.timeLimit = 99;
+			gman.timeLimit = 250;
 			gman.fieldSize = new Vector2(28, 22);
 			gman.soundManager = (SoundManager)UnityEngine.Object.FindObjectOfType(typeof(SoundManager));
 			foreach (var f in typeof(GameManager).GetFields().Where(f => f.FieldType == typeof(AudioClip)))

@@ -28,7 +28,7 @@ namespace Host
 				hud.powerspot[i].renderer.sharedMaterial.mainTexture.name = "Power Spot " + (i + 1);	// the side that holds the spot
 			}
 			hud.timer = Number(hud.top, "Timer");
-			hud.timer.initialValue = 99;
+			hud.timer.initialValue = 250;
 			hud.gaugeFragmentsFx = Fx("Gauge Fragments Fx", true);
 			hud.gaugeFragmentsFx.renderer.sharedMaterial.mainTexture.name = "";
 			hud.powerspotFx = Child(hud.top, "Power Spot Fx").AddComponent<LineRenderer>();

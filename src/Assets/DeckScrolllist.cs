@@ -71,7 +71,7 @@ public class DeckScrolllist : MonoBehaviour {
 				break;
 				
 			default :
-				ret = (int)((float)fi.GetValue(y.status) - (float)fi.GetValue(x.status));
+				ret = ((float)fi.GetValue(y.status)).CompareTo((float)fi.GetValue(x.status));
 					break;
 			}
 			

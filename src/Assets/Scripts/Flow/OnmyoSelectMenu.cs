@@ -222,6 +222,10 @@ public class OnmyoSelectMenu : MonoBehaviour
 			sman.CancelSE();		// ただの戻り音
 		}
 
+		// 次に開いた時のために選んだ陰陽玉を残す
+		SaveData.SetLastOnmyoSetting(selectedItem);
+		SaveData.Save();
+
 		FadeManager.Fade(Color.black, fadeoutTime);
 		yield return new WaitForSeconds(fadeoutTime);
 		Application.LoadLevel(scene);

@@ -3,7 +3,8 @@ using System.Linq;
 
 // Carries the player's choices into the battle. One lives in the DataLoader scene and survives level loads.
 public class BattleConfig : MonoBehaviour {
-	public enum BattleMode { Story, SingleBattle, OneMan, NetworkMatching }
+	// the offline game is one mode: a story chapter, read as SingleBattle by the deck screen and as OneMan by Matching
+	public enum BattleMode { Story, SingleBattle = Story, OneMan = Story, NetworkMatching }
 
 	public const int NUM_TEAM = 2;
 	public const int NUM_PARTY = 3;

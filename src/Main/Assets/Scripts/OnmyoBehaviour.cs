@@ -42,6 +42,8 @@ public class OnmyoBehaviour : CutinSequence {
 	}
 
 	public override IEnumerator Action () {
+		// 一度きり: 陽を使ったら陰の効果も終わる
+		Destroy(this);
 		foreach(var a in gman.allActors.Where(e => (e.teamID == teamID))) {
 			BuffEffect.Dispell(a, BuffEffect.CasterType.Onmyo);
 		}

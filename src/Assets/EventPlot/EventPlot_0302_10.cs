@@ -39,7 +39,7 @@ public class EventPlot_0302_10 : EventPlot {
 		PrintSubtitleWithSpeed("待てい！", 0.06666667f);
 		yield return StartCoroutine(WaitSubtitle(0.13f));
 		
-		reimu.MoveTo(EventCast.Alignment.Outside_Right,1);
+		reimu.MoveTo(EventCast.Alignment.Center,1);
 		cirno.MoveTo(EventCast.Alignment.Mid_Right,1);
 		rumia.MoveTo(EventCast.Alignment.Right,1);
 		yield return StartCoroutine(Wait(1));

@@ -21,7 +21,7 @@ public class EventPlot_0003_03 : EventPlot {
 		PrintSubtitleWithSpeed("そんなぁ…。とほほ…。", 0.06666667f);
 		yield return StartCoroutine(WaitSubtitle(0.73f));
 		PlaySE(EventSE.Good);
-		SystemMessage("紅美鈴の攻撃力が上昇した！");
+		SystemMessage("紅美鈴の防御力が上昇した！");
 		yield return StartCoroutine(WaitSubtitle());
 		AddBuff(CharType.Meirin, BuffEffect.Type.DefenseBonus, 30f, 50f);
 		yield return StartCoroutine(Wait(0.5f));

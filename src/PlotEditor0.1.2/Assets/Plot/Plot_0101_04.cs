@@ -64,7 +64,7 @@ public class EventPlot_0101_04 : EventPlot {
 
 		// レミリアバフ効果・SE鳴らし忘れ注意
 		PlaySE(EventSE.Good);
-		SystemMessage("レミリアの攻撃力が上昇した！");
+		SystemMessage("レミリアの移動速度が上昇した！");
 		yield return StartCoroutine(WaitSubtitle(0.00f));
 		AddBuff(CharType.Remilia, BuffEffect.Type.SpeedBonus, 3.00f, 30.00f);
 

@@ -364,7 +364,7 @@ public class BuffEffect : MonoBehaviour
                     AttachFx(Resources.Load("Speca/Retriet Fx"));
                 }
                 else
-                if (this.target is OutpostBehaviour)
+                if (this.target is PartyBehaviour)
                 {
                     this.fx = Instantiate(Resources.Load("Speca/Asonde Hosi- Fx")) as GameObject;
                     this.fx.GetComponent<SpecaFxAsonde>().Setup(this.caster, (PartyBehaviour)this.target);

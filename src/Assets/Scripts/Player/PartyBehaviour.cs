@@ -333,7 +333,7 @@ public class PartyBehaviour : BattleActor
         get
         {
             if (gman)
-                return gman.GetSpecaPower(teamID) - specaPrefab.GetComponent<SpecaBehaviour>().cost >= 0f && leaderChar.specaTimerRatio >= 1f;
+                return specaPrefab && gman.GetSpecaPower(teamID) - specaPrefab.GetComponent<SpecaBehaviour>().cost >= 0f && leaderChar.specaTimerRatio >= 1f;
             SpecaTester tester = FindObjectOfType(typeof(SpecaTester)) as SpecaTester;
             if (tester)
                 return tester.available;
@@ -515,6 +515,7 @@ public class PartyBehaviour : BattleActor
             {
                 if (allyOutposts != null)
                 {
+                    isInBase = false;
                     foreach (OutpostBehaviour o in allyOutposts.Where(o => !o.isDead))
                     {
                         if ((o.position1 - position1).sqrMagnitude < 9f)
@@ -524,7 +525,6 @@ public class PartyBehaviour : BattleActor
                         }
                         else
                         {
-                            isInBase = false;
                             o.AbandonedFrom(this);
                         }
                     }

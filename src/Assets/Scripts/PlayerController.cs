@@ -120,7 +120,9 @@ public class PlayerController : PlayableController {
                 
                 // change power gauge cost
                 PowerGauge gauge = FindObjectOfType(typeof(PowerGauge)) as PowerGauge;
-                gauge.SetCost(currentParty.speca.cost);
+                if (currentParty.speca != null) {
+                    gauge.SetCost(currentParty.speca.cost);
+                }
                 
                 // show/hide cursors
                 if (currentParty.isAlive) {
@@ -151,7 +153,9 @@ public class PlayerController : PlayableController {
             
                 // change power gauge cost
                 PowerGauge gauge = FindObjectOfType(typeof(PowerGauge)) as PowerGauge;
-                gauge.SetCost(currentParty.speca.cost);
+                if (currentParty.speca != null) {
+                    gauge.SetCost(currentParty.speca.cost);
+                }
             }
         }
 

@@ -35,7 +35,9 @@ public class SpecaDisplay : MonoBehaviour {
             }
             SetText(s1, s2);
             PowerGauge gauge = FindObjectOfType(typeof(PowerGauge)) as PowerGauge;
-            gauge.SetCost(controller.currentParty.speca.cost);
+            if (controller.currentParty.speca != null) {
+                gauge.SetCost(controller.currentParty.speca.cost);
+            }
         }
     }
 

@@ -11,7 +11,7 @@ public class ChapterSelectTests
 	public void FreshSaveListsOnlyTheFirstScenarioAndChapter()
 	{
 		using var p = new Player();
-		string output = p.Run("wait 15\nclick このまま続ける\nwait 10\ntype Reimu\nclick Ok\nwait 15\nclick Scenario\nwait 2\nscreen\nclick 紅魔館の章\nwait 1\nscreen\nclick Back\nwait 1\nclick Back\nwait 2\nscreen");
+		string output = p.Run("wait 25\ntype Reimu\nclick Ok\nwait 15\nclick Scenario\nwait 2\nscreen\nclick 紅魔館の章\nwait 1\nscreen\nclick Back\nwait 1\nclick Back\nwait 2\nscreen");
 		var screens = output.Split("scenes: ");
 		Assert.StartsWith("ChapterSelect", screens[1]);
 		Assert.Contains("UIButton \"紅魔館の章\"", screens[1]);

@@ -3,14 +3,14 @@ using Xunit;
 
 public class TitleTests
 {
-	const string ToPreLoader = "wait 15\nclick このまま続ける\nwait 5\n";
+	const string ToPreLoader = "wait 20\n";
 
 	[Fact]
 	public void FirstStartAsksTheNameRefusingTheDefaultThenReachesTheTitleMenu()
 	{
 		using var p = new Player();
 		string[] screens = p.Run(ToPreLoader + "screen\ntype 名前\nclick Ok\nscreen\ntype Reimu\nclick Ok\nwait 5\nscreen").Split("scenes: ");
-		Assert.Contains("Could not resolve host: game-site.example", screens[0]); // offline: the version window, then on
+		Assert.Contains("Could not resolve host: game-site.example", screens[0]); // offline: no version window, straight on
 		Assert.StartsWith("PreLoader", screens[1]);
 		Assert.Contains("Window \"プレイヤー名を入力してください\"", screens[1]);
 		Assert.Contains("Window \"プレイヤー名を入力してください\"", screens[2]);

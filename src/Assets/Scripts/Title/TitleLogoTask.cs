@@ -60,7 +60,7 @@ public class TitleLogoTask : MonoBehaviour
 		if (!string.IsNullOrEmpty(www.error))
 			Debug.LogWarning(www.error);
 		
-		if (www.isDone && www.text != "2.0.0") {
+		if (www.isDone && string.IsNullOrEmpty(www.error) && www.text.Trim() != "" && www.text.Trim() != "2.0.0") {
 			string[] serverVer = www.text.Split('.');
 			string[] localVer = "2.0.0".Split('.');
 			

@@ -364,6 +364,9 @@ public class NetworkManager : MonoBehaviour {
 	private float cooldown = 0.0f;
 
 	private void ClearViewIDTable() {
+		if (Network.isServer) {
+			Network.RemoveRPCs(networkView.viewID);
+		}
 		serverViewID.Clear();
 		clientViewID.Clear();
 	}
@@ -916,6 +919,7 @@ public class NetworkManager : MonoBehaviour {
 			case NetworkConnectionError.ConnectionFailed:
 			case NetworkConnectionError.TooManyConnectedPlayers:
 			case NetworkConnectionError.InvalidPassword:
+				hostDataIndex++;
 				break;
 			default:
 				if (!string.IsNullOrEmpty(currentServerGUID)) {

@@ -113,9 +113,9 @@ public class EventTrigger
 
         this.timingMin = distanceGreater;
         this.timingMax = distanceLess;
-        this.conditions = conditions;
+        this.conditions = conditions ?? new Condition[0];
         primeCondition = FindPrimeCondition();
-        preconditionEvents = conditions.Intersect(eventConditions).ToArray();
+        preconditionEvents = this.conditions.Intersect(eventConditions).ToArray();
 
         this.target = condTarget;
     }
@@ -261,6 +261,9 @@ public class EventTrigger
 
         // 准将指定がしてあるが、敵の准将は異なる
         if (target != Target.None && target != opponent) return false;
+
+        // 前提イベント発生不足
+        if (!IsHitEventConditions()) return false;
 
         return true;
     }

@@ -289,20 +289,27 @@ public class SaveFile
 		if (File.Exists (path) == false)
 			return new SaveFile (true);
 
-		var des = new DESCryptoServiceProvider();
-		using (FileStream fs = File.Open(path, FileMode.Open))
-		using (CryptoStream cs = new CryptoStream(fs, des.CreateDecryptor(
-			Encoding.ASCII.GetBytes(keycode64), Encoding.ASCII.GetBytes(ivcode64)), CryptoStreamMode.Read))
+		try
 		{
-			BinaryFormatter bf = new BinaryFormatter();
-			try
+			var des = new DESCryptoServiceProvider();
+			using (FileStream fs = File.Open(path, FileMode.Open))
+			using (CryptoStream cs = new CryptoStream(fs, des.CreateDecryptor(
+				Encoding.ASCII.GetBytes(keycode64), Encoding.ASCII.GetBytes(ivcode64)), CryptoStreamMode.Read))
 			{
-				file = bf.Deserialize(cs) as SaveFile;
+				BinaryFormatter bf = new BinaryFormatter();
+				try
+				{
+					file = bf.Deserialize(cs) as SaveFile;
+				}
+				catch (SerializationException)
+				{
+					file=new SaveFile(true);
+				}
 			}
-			catch (SerializationException)
-			{
-				file=new SaveFile(true);
-			}
+		}
+		catch (CryptographicException)
+		{
+			file=new SaveFile(true);
 		}
 		if(file!=null){
 			// Check Version

@@ -1,4 +1,4 @@
-// The battle (issue 9): matching, the stage and its HUD, player control, the fight, spell cards, the enemy AI, battle
+// The battle: matching, the stage and its HUD, player control, the fight, spell cards, the enemy AI, battle
 // cutscenes and the end. Started on its own, a stage fights the host's test teams in chapter 6 of the first story;
 // a story past the last (scenario 6, chapter 1: no events, the test chapter's difficulty) raises no cutscenes.
 using System.Linq;

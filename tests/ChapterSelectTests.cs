@@ -1,4 +1,4 @@
-// The chapter select (issue 6): what the save file unlocks is listed, deciding a chapter sets up the story battle,
+// The chapter select: what the save file unlocks is listed, deciding a chapter sets up the story battle,
 // and the battle's end comes back to the chosen chapter with what it opened saved.
 using System;
 using System.Text.RegularExpressions;

@@ -1,4 +1,4 @@
-// Issue 5: the config menu's three windows, their OK read back after a restart, a Cancel leaving the save file alone.
+// The config menu's three windows, their OK read back after a restart, a Cancel leaving the save file alone.
 using System.IO;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// Deck building, save slots, character detail and orb select (issue 7), played from the "DeckSelect" scene.
+// Deck building, save slots, character detail and orb select, played from the "DeckSelect" scene.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,4 +1,4 @@
-// The cutscenes (issue 8): the "event" scene played from the developer scene "EventTest" and from "PreBattleEvent".
+// The cutscenes: the "event" scene played from the developer scene "EventTest" and from "PreBattleEvent".
 using System;
 using System.Linq;
 using System.Text;

@@ -1,4 +1,4 @@
-// Issue 10: network versus play between runs of the host on loopback, with the master server started as its own process.
+// Network versus play between runs of the host on loopback, with the master server started as its own process.
 // Each run is fed commands step by step and ends each step on `until TEXT`, which also keeps the runs in step.
 using System;
 using System.Collections.Generic;

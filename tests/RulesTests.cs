@@ -1,4 +1,4 @@
-// The rules that the game's own classes carry (issue 3), played in-process on the static Unity stand-in.
+// The rules that the game's own classes carry, played in-process on the static Unity stand-in.
 using System;
 using System.Collections.Generic;
 using System.IO;

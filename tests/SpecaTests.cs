@@ -1,4 +1,4 @@
-// Every spell card (issue 9): each character's card cast in a battle on the BattleTest stage, in rounds of twelve
+// Every spell card: each character's card cast in a battle on the BattleTest stage, in rounds of twelve
 // characters (six a team); the runner casts each party's leader card, then its fellow's, as PlayerController does (full
 // power, targets by SpecaBehaviour.FilterSpecaTargets) with the enemies gathered in the card's area and the allies beside
 // the caster, and logs what the card did: "speca NAME (EFFECT): targets, hp changes, buffs, summons". Each plays to its

@@ -1,4 +1,4 @@
-// Issue 4: from the logos to the title menu, the first-run name question, the title buttons and the save file.
+// From the logos to the title menu, the first-run name question, the title buttons and the save file.
 using Xunit;
 
 public class TitleTests

@@ -68,6 +68,18 @@ public class EventTests
 	}
 
 	[Fact]
+	public void EachOrbPartAnnouncedInTheFourthStoryIsGrantedOnItsOwnIndex()
+	{
+		using var p = new Player();
+		// EventPlot_0305_07 gives 朱雀「炎帝」, then EventPlot_0306_07 gives 青竜「蒼帝」 beside it
+		var play = "click Event Start\nwait 1\nclick Skip\n" + string.Concat(Enumerable.Repeat("wait 0.5\nscreen\nclick\n", 12));
+		string output = p.Run(play + "set EventTestTask.chapterNo=6\n" + play, "EventTest", "EventTestTask.scenarioNo=3", "EventTestTask.chapterNo=5", "EventTestTask.eventNo=7");
+		Assert.Contains("end EventPlot_0306_07\nFinish!!", output);
+		Assert.Contains("Text \"陰陽玉_陽　朱雀「炎帝」が使用可能になりました。\"", output);
+		Assert.Contains("Text \"陰陽玉_陽　青竜「蒼帝」が使用可能になりました。\"", output);
+	}
+
+	[Fact]
 	public void ACutsceneWithNoClassIsReportedAndEnds()
 	{
 		using var p = new Player();

@@ -107,13 +107,13 @@ public class EventPlot_0305_07 : EventPlot
 		PrintSubtitleWithSpeed("（な、なんか怖いなあ…）。", 2.0f/30.0f);
 		yield return StartCoroutine(WaitSubtitle(0.43f));
 		
-		if(!SaveData.HasOnmyoPartsYAN(3))
+		if(!SaveData.HasOnmyoPartsYAN(2))
 		{
 			// 陰陽玉使用可能
 			PlaySE(EventSE.Unlock);
 			SystemMessage("陰陽玉_陽　朱雀「炎帝」が使用可能になりました。");
 			yield return StartCoroutine(WaitSubtitle(0.0f));
-			SaveData.ObtainOnmyoPartsYAN(3);
+			SaveData.ObtainOnmyoPartsYAN(2);
 		}
 		
 		if(!SaveData.IsCharUnlocked(CharType.Yuuka, 0))
